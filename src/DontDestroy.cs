@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+public class DontDestroy : MonoBehaviour
+{
+    private void Start()
+    {
+        UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+    }
+}

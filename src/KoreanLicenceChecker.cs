@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class KoreanLicenceChecker : MonoBehaviour
+{
+    private void Awake()
+    {
+    }
+
+    private void Update()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Delegate to call when material animation finishes
+/// </summary>
+public delegate void MaterialAnimHandler();

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SMAudioSourceCredits : SMAudioSource
+{
+    public SndIdCredits sndId;
+
+    protected override int getSndIdInt()
+    {
+        return (int)this.sndId;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SMAudioSourceGameOver : SMAudioSource
+{
+    public SndIdGameOver sndId;
+
+    protected override int getSndIdInt()
+    {
+        return (int)this.sndId;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SMAudioSourceInGame : SMAudioSource
+{
+    public SndIdInGame sndId;
+
+    protected override int getSndIdInt()
+    {
+        return (int)this.sndId;
+    }
+}

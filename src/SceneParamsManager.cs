@@ -1,0 +1,59 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class SceneParamsManager : MonoBehaviour
+{
+	/// <summary>
+	/// Pop takes the last pushed item, so this works as a stack.
+	/// </summary>
+	private List<object> queue;
+
+	private bool locked = false;
+
+	void Awake()
+	{
+		queue = new List<object>();
+		DontDestroyOnLoad(this.gameObject);
+	}
+
+	public void Push(object param)
+	{
+		// While locked, pushes are dropped and only logged.
+		if (!locked)
+		{
+			queue.Add(param);
+		}
+		else
+		{
+			Debug.Log("Locked: " + param);
+		}
+	}
+
+	public object Pop()
+	{
+		// Throws on an empty list, so check IsEmpty first.
+		object obj = queue[queue.Count - 1];
+		queue.RemoveAt(queue.Count - 1);
+		return obj;
+	}
+
+	public void Purge()
+	{
+		queue.Clear();
+	}
+
+	public bool IsEmpty 
+	{
+		get {
+			return queue.Count == 0;
+		}
+	}
+
+	public void Lock() {
+		this.locked = true;
+	}
+
+	public void Unlock() {
+		this.locked = false;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Simple delegate.
+/// </summary>
+public delegate void SolnoLioSimpleDelegate();

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Simple notifier to internal backend statuses.
+/// </summary>
+public delegate void SolnoLioStatusNotifier();

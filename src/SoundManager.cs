@@ -1,0 +1,7 @@
+using GameGlobals;
+using UnityEngine;
+
+/// <summary>
+/// Callback with no arguments.
+/// </summary>
+public delegate void SoundManagerCallback();
