@@ -289,9 +289,9 @@ public class AchievementsManager : MonoBehaviour
 		// references below stay null, and OnEvent is never called.
 		if( (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) && SolnoLio.IsSocialNetworkServiceAvailable() || TestOffline )
 		{
-			GlobalDispatcher.Instance.AddListener( StakeEvent.EVENT_NAME, OnEvent );
-			GlobalDispatcher.Instance.AddListener( FractureEvent.EVENT_NAME, OnEvent );
-			GlobalDispatcher.Instance.AddListener( JointBreakEvent.EVENT_NAME, OnEvent );
+			GlobalDispatcher.Instance.AddListener( StakeEvent.EventName, OnEvent );
+			GlobalDispatcher.Instance.AddListener( FractureEvent.EventName, OnEvent );
+			GlobalDispatcher.Instance.AddListener( JointBreakEvent.EventName, OnEvent );
 	
 			avatar = FindObjectOfType( typeof( AvatarMovement ) ) as AvatarMovement;
 			replayManager = FindObjectOfType( typeof( ReplayManager ) ) as ReplayManager;
@@ -308,15 +308,15 @@ public class AchievementsManager : MonoBehaviour
 		{
 			switch( e.Name )
 			{
-			case StakeEvent.EVENT_NAME:
+			case StakeEvent.EventName:
 				OnStake( (StakeEvent)e );
 				break;
 				
-			case FractureEvent.EVENT_NAME:
+			case FractureEvent.EventName:
 				OnFracture( (FractureEvent)e );
 				break;
 				
-			case JointBreakEvent.EVENT_NAME:
+			case JointBreakEvent.EventName:
 				OnAmputation( (JointBreakEvent)e );
 				break;
 			}
