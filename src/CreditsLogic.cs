@@ -9,7 +9,7 @@ public class CreditsLogic : MonoBehaviour {
         // Starts the background music only once, on the first fixed step.
         if (firstUpdate)
         {
-            SoundManager.PlayMusic(SoundManager.S.BackGround);
+            SoundManager.PlayMusic((int) SndIdCredits.MUS_CREDITS);
             firstUpdate = false;
         }
     }    

@@ -663,7 +663,7 @@ public class MemberBehaviour : MonoBehaviour
 		if (!IsJointBroke && !replayManager.Playing) 
 		{
 			IsJointBroke = true;// update the joint state
-			SoundManager.PlaySound((int) SoundManager.Clips.Decompose);// play sound
+			SoundManager.PlaySound((int) SndIdInGame.SND_CRACK1);// play sound
 			Dismantle = true;
 			// for all body parts, create and display some blood creation
 			if (movement.ActivateBlood) 
@@ -764,7 +764,7 @@ public class MemberBehaviour : MonoBehaviour
 		if (lastSnd == -1 || !SoundManager.IsPlayingSound(lastSnd)) 
 		{
 			// only play if no other decompose sound is playing
-			lastSnd = SoundManager.PlaySound((int) SoundManager.Clips.Decompose);
+			lastSnd = SoundManager.PlaySound((int) SndIdInGame.SND_CRACK1);
 		}
 		Joint = null;// this joint does not exist any more ...
 		IsJointBroke = true;// joint got destroyed

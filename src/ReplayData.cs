@@ -1,4 +1,3 @@
-using GameGlobals;
 using UnityEngine;
 
 /// <summary>
