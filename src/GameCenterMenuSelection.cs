@@ -60,20 +60,19 @@ public class GameCenterMenuSelection : MonoBehaviour {
 				MenuGameCenter.CheckEvents = false;
 			}
 		} else {
-			// Reacts to any change in online state, but always sets the enabled look, even when
-			// the state has just gone offline.
+			// Reacts to any change in online state and shows the look of the new state.
 			if (SolnoLio.IsOnline() != lastOnlineState) {
 				lastOnlineState = SolnoLio.IsOnline();
 				if (EnabledScore != null &&  EnabledAchievements != null &&  DisabledScore != null &&  DisabledAchievements != null) {
-					EnabledScore.gameObject.renderer.enabled = true;
-					EnabledAchievements.gameObject.renderer.enabled = true;
-					DisabledScore.gameObject.renderer.enabled = false;
-					DisabledAchievements.gameObject.renderer.enabled = false;
+					EnabledScore.gameObject.renderer.enabled = lastOnlineState;
+					EnabledAchievements.gameObject.renderer.enabled = lastOnlineState;
+					DisabledScore.gameObject.renderer.enabled = !lastOnlineState;
+					DisabledAchievements.gameObject.renderer.enabled = !lastOnlineState;
 				} else {
-					EnabledScoreTxt.gameObject.renderer.enabled = true;
-					EnabledAchievementsTxt.gameObject.renderer.enabled = true;
-					DisabledScoreTxt.gameObject.renderer.enabled = false;
-					DisabledAchievementsTxt.gameObject.renderer.enabled = false;
+					EnabledScoreTxt.gameObject.renderer.enabled = lastOnlineState;
+					EnabledAchievementsTxt.gameObject.renderer.enabled = lastOnlineState;
+					DisabledScoreTxt.gameObject.renderer.enabled = !lastOnlineState;
+					DisabledAchievementsTxt.gameObject.renderer.enabled = !lastOnlineState;
 				}
 			}
 		}

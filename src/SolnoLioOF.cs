@@ -131,7 +131,7 @@ public class SolnoLioOF : SolnoLioBase
 
 		// The listener keeps a single result delegate, so a later unlock or score report replaces
 		// this one and only the last caller is notified.
-		OpenFeintListener.SetResultDelegate(this.onCmdResult);
+		OpenFeintListener.SetResultDelegate(OnReportScoreFinish);
 		of.SubmitAchievement(GameAchievements.GetAchievementNumericId(id));
 	}
 

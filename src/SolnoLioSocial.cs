@@ -91,27 +91,32 @@ public class SolnoLioSocial : MonoBehaviour {
 
 	public static void TWInit ( string consumerKey , string consumerSecret ) {
 		
+		TwitterAndroid.init ( consumerKey , consumerSecret );
 	}
 	
 	public static void TWLogin () {
 		
+		TwitterAndroid.showLoginDialog ();
 	}
 	
 	public static void TWLogin ( string login , string password ) {
 		
+		TwitterAndroid.showLoginDialog ();
 	}
 	
 	public static void TWLogout () {
 		
+		TwitterAndroid.logout ();
 	}
 	
 	public static bool TWIsLoggedIn () {
 		
-		return false;
+		return TwitterAndroid.isLoggedIn ();
 	}
 	
 	public static void TWPostStatusUpdate ( string message ) {
 		
+		TwitterAndroid.postUpdate ( message );
 	}
 	
 	

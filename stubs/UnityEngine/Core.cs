@@ -138,6 +138,9 @@ namespace UnityEngine
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+		/// <summary>Calls the method of this name on every MonoBehaviour of the object.</summary>
+		public void SendMessage(string methodName, object value) { foreach (Component c in components.ToArray()) World.Send(c, methodName, value); }
+
 		public static GameObject Find(string name)
 		{
 			return World.Scene().FirstOrDefault(go => go.active && go.name == name);

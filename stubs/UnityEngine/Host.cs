@@ -23,7 +23,7 @@ namespace UnityEngine
 		/// <summary>A fresh engine: no objects, no levels, time 0, default settings, data folders under root.</summary>
 		public static void Reset(string root)
 		{
-			foreach (GameObject go in World.objects.ToArray()) go.destroyed = true;
+			foreach (GameObject go in World.objects.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			World.objects.Clear();
 			World.pendingDestroy.Clear();
 			World.pendingLevel = null;

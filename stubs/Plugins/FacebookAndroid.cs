@@ -1,0 +1,37 @@
+// Stand-in for the Facebook plugin (FacebookAndroid, FacebookAndroidManager): not Facebook, nothing is posted.
+// A frame later, as the native dialogs would: the login dialog signs the player in, the post dialog with a
+// message keeps it and succeeds, the one without (no one types here) is cancelled. The host reads Posts.
+using System;
+using System.Collections.Generic;
+
+public static class FacebookAndroid
+{
+	public static string AppId;
+	public static bool LoggedIn;
+	public static List<string> Posts = new List<string>();
+
+	public static void init(string appId) { AppId = appId; }
+
+	public static void logout() { LoggedIn = false; }
+
+	public static void showLoginDialog(string[] permissions)
+	{
+		NativeAnswers.Later(() => { LoggedIn = true; if (FacebookAndroidManager.authDidSucceedEvent != null) FacebookAndroidManager.authDidSucceedEvent(); });
+	}
+
+	public static void showPostMessageDialog()
+	{
+		NativeAnswers.Later(() => { if (FacebookAndroidManager.dialogWasCancelledEvent != null) FacebookAndroidManager.dialogWasCancelledEvent(); });
+	}
+
+	public static void showPostMessageDialogWithOptions(string message, string link, string linkName, string linkToImage, string caption)
+	{
+		NativeAnswers.Later(() => { Posts.Add(message); if (FacebookAndroidManager.dialogDidSucceedEvent != null) FacebookAndroidManager.dialogDidSucceedEvent(); });
+	}
+}
+
+public class FacebookAndroidManager : UnityEngine.MonoBehaviour
+{
+	public static Action authDidSucceedEvent, dialogDidSucceedEvent, dialogWasCancelledEvent;
+	public static Action<string> authDidFailEvent, dialogDidFailEvent;
+}
