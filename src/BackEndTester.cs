@@ -50,9 +50,9 @@ public class BackEndTester : MonoBehaviour
 	{
 		if (ok)
 		{
-			// The first result fills the Load Replay field so the saved replay can be fetched
-			// back.
-			filename = resdata[0];
+			// The file name (the second result) fills the Load Replay field so the saved replay
+			// can be fetched back.
+			filename = resdata[1];
 			Debug.Log(string.Format("fn: {0} link: {1}", resdata[1], resdata[0]));
 		}
 		else

@@ -136,6 +136,7 @@ public class FallingFredBackEnd : MonoBehaviour {
 		} 
 		else {
 			Debug.Log ( string.Format ( "[BackEnd Error] msg: {0}", errmsg ) );
+			onSaveReplay ( resdata, ok, errmsg );
 		}
 	}
 	
@@ -151,6 +152,7 @@ public class FallingFredBackEnd : MonoBehaviour {
 		} 
 		else {
 			Debug.Log ( string.Format ( "[BackEnd Error] msg: {0}", errmsg ) );
+			onLoadReplay ( resdata, ok, errmsg );
 		}		
 	}
 	
@@ -166,6 +168,7 @@ public class FallingFredBackEnd : MonoBehaviour {
 		} 
 		else {
 			Debug.Log ( string.Format ( "[BackEnd Error] msg: {0}", errmsg ) );
+			onUpdateDesc ( resdata, ok, errmsg );
 		}		
 	}
 	
@@ -208,6 +211,7 @@ public class FallingFredBackEnd : MonoBehaviour {
 		} 
 		else {
 			Debug.Log ( string.Format ( "[BackEnd Error] msg: {0}", errmsg ) );
+			onRankReplay ( resdata, ok, errmsg );
 		}		
 	}
 	
