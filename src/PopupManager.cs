@@ -23,7 +23,7 @@ public class PopupManager : MonoBehaviour {
 		rateUs = FindObjectOfType(typeof(RateUs)) as RateUs;
 		
 		bool downloaded = (PlayerPrefs.GetInt("DownloadedRF", 0)==0 ? false : true);
-		bool dontShow = (PlayerPrefs.GetInt("DontShowRF", 0)==0 ? false : true);
+		bool dontShow = (PlayerPrefs.GetInt("DontShowPopupRF", 0)==0 ? false : true);
 		if(!downloaded && !dontShow || IsDebugging) {
 			Debug.Log("Didn't download game");
 			string storedDate = PlayerPrefs.GetString("LastPopupRF", System.DateTime.MinValue.ToString());

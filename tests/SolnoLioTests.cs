@@ -13,7 +13,7 @@ public class SolnoLioTests : GameTest
 	static SolnoLioTests()
 	{
 		foreach (Type t in new[] { typeof(SolnoLio), typeof(SolnoLioOF), typeof(OpenFeintListener), typeof(OpenFeintManager), typeof(FlurryAndroid),
-			typeof(SolnoLioSocial), typeof(TwitterAndroid), typeof(TwitterAndroidManager), typeof(FacebookAndroid), typeof(FacebookAndroidManager) })
+			typeof(SolnoLioSocial), typeof(TwitterAndroid), typeof(TwitterAndroidManager), typeof(FacebookAndroid), typeof(FacebookAndroidManager), typeof(AdMobAndroid) })
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!f.IsLiteral) initial[f] = f.GetValue(null);
 	}
@@ -176,5 +176,114 @@ public class SolnoLioTests : GameTest
 		Host.Frame();
 		Assert.True(posted);
 		Assert.Equal("My fall http://replay", Assert.Single(TwitterAndroid.Posts));
+	}
+
+	[Fact]
+	public void YesAndNoSetTheOpenFeintChoiceAndLoadTheMainMenu()
+	{
+		YesButton yes = null;
+		NoButton no = null;
+		Host.Level("CheckOpenFeint", () =>
+		{
+			GUI3DPanel p = Panel("GUI", out GUI3DManager _);
+			yes = Item<YesButton>(p, 300f, 240f);
+			no = Item<NoButton>(p, 500f, 240f);
+		});
+		Host.Build(() => Make<GlobalParameters>("GlobalParameters"));
+		Host.Frame();
+		Host.Load("CheckOpenFeint");
+		Tap(yes);
+		Assert.Equal("MainMenu_Android", Application.loadedLevelName);
+		Assert.True(GlobalParameters.Instance.OpenFeint);
+		Host.Load("CheckOpenFeint");
+		Tap(no);
+		Assert.Equal("MainMenu_Android", Application.loadedLevelName);
+		Assert.False(GlobalParameters.Instance.OpenFeint);
+	}
+
+	// The main menu's choice between the online and offline menus, with the score and achievements looks.
+	static GameCenterMenuSelection MenuSelection()
+	{
+		GameCenterMenuSelection menu = Make<GameCenterMenuSelection>("MenuSelection");
+		menu.MenuGameCenter = Make<GUI3DPanel>("MenuGameCenter");
+		menu.MenuNoGameCenter = Make<GUI3DPanel>("MenuNoGameCenter");
+		menu.EnabledScore = Make<GUI3DObject>("EnabledScore");
+		menu.EnabledAchievements = Make<GUI3DObject>("EnabledAchievements");
+		menu.DisabledScore = Make<GUI3DObject>("DisabledScore");
+		menu.DisabledAchievements = Make<GUI3DObject>("DisabledAchievements");
+		return menu;
+	}
+
+	[Fact]
+	public void TheMenuLooksOfflineUntilTheOpenFeintButtonLogsInThenTheBoardsOpenAndWithoutInternetOnlyTheOfflineMenuShows()
+	{
+		Scene(SolnoLioBackend.OPENFEINT);
+		OpenFeintButton openFeint = null;
+		ScoreButton score = null;
+		AchievementsButton achievements = null;
+		GameCenterMenuSelection menu = null;
+		Host.Build(() =>
+		{
+			GUI3DPanel p = Panel("GUI", out GUI3DManager _);
+			openFeint = Item<OpenFeintButton>(p, 200f, 240f);
+			openFeint.EnabledMaterial = new Material { name = "On" };
+			openFeint.DisabledMaterial = new Material { name = "Off" };
+			score = Item<ScoreButton>(p, 400f, 240f);
+			achievements = Item<AchievementsButton>(p, 600f, 240f);
+			menu = MenuSelection();
+		});
+		Host.Frame();
+		Assert.Equal("Off", openFeint.renderer.material.name);
+		Assert.False(menu.MenuNoGameCenter.renderer.enabled);
+		Assert.True(menu.DisabledScore.renderer.enabled && !menu.EnabledScore.renderer.enabled);
+		Tap(score);
+		Tap(achievements);
+		Assert.Empty(OpenFeintManager.Opened);
+
+		Tap(openFeint);
+		Host.Frames(3);
+		Assert.Equal("On", openFeint.renderer.material.name);
+		Assert.True(menu.EnabledAchievements.renderer.enabled && !menu.DisabledAchievements.renderer.enabled);
+		Tap(score);
+		Tap(achievements);
+		Assert.Equal(new[] { "dashboard", "leaderboards", "achievements" }, OpenFeintManager.Opened);
+
+		Host.Reset(Root);
+		Host.SetReachability(iPhoneNetworkReachability.NotReachable);
+		Host.Build(() => menu = MenuSelection());
+		Host.Frame();
+		Assert.False(menu.MenuGameCenter.renderer.enabled);
+		Assert.True(menu.MenuNoGameCenter.renderer.enabled);
+	}
+
+	[Fact]
+	public void TheBannerShowsInGameAtTheBottomOrOnTopDuringAReplayAndNowhereElseAndTheRemoveAdsPanelEasesInWhileItIsOn()
+	{
+		GameLogic logic = null;
+		GUI3DPanel removeAds = null;
+		Host.Level("MainMenu_Android", () => (removeAds = Make<GUI3DPanel>("RemoveAds")).gameObject.AddComponent<RemoveAdsChecker>());
+		// The round's logic as the banner reads it, switched off: no round runs.
+		Host.Level("InGame", () =>
+		{
+			Make<ReplayManager>("ReplayManager");
+			logic = Make<GameLogic>("GameLogic");
+			logic.Avatars = new string[0];
+			logic.enabled = false;
+		});
+		Host.Build(() => Make<AdMobBanner>("AdMob").gameObject.AddComponent<DontDestroy>());
+		Host.Frame();
+		Host.Load("InGame");
+		Host.Frame();
+		Assert.True(AdMobAndroid.BannerShown);
+		Assert.Equal(new Vector2(240f, 430f), AdMobAndroid.BannerPosition);
+		Host.Load("MainMenu_Android");
+		Host.Frame();
+		Assert.False(AdMobAndroid.BannerShown);
+		Assert.True(removeAds.IsEasingIn);
+		Host.Load("InGame");
+		logic.playingReplay = true;
+		Host.Frame();
+		Assert.True(AdMobAndroid.BannerShown);
+		Assert.Equal(new Vector2(240f, 0f), AdMobAndroid.BannerPosition);
 	}
 }

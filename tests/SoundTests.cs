@@ -148,4 +148,65 @@ public class SoundTests : GameTest
 		Host.Frame();
 		Assert.Equal(ScreenOrientation.LandscapeRight, Screen.orientation);
 	}
+
+	[Fact]
+	public void TheLoadingScreenLoadsThePushedLevelOnceItsPanelHasEasedIn()
+	{
+		SceneParamsManager scene = null;
+		GUI3DPanel panel = null;
+		Host.Level("LoadingScreen", () =>
+		{
+			panel = Make<GUI3DPanel>("Loading");
+			panel.EaseInOnStart = true;
+			Make<LoaderProxy>("LoaderProxy");
+		});
+		Host.Build(() => scene = Make<SceneParamsManager>("Params"));
+		scene.Push("MainMenu_Android");
+		Host.Load("LoadingScreen");
+		Host.Run(0.4f);
+		Assert.True(panel.IsEasingIn);
+		Assert.Equal("LoadingScreen", Application.loadedLevelName);
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "MainMenu_Android", 5));
+	}
+
+	[Fact]
+	public void VolumeSlidersSetTheVolumesLiveWithAClickAtMostEveryTenthOfASecondAndBackToMenuSavesThem()
+	{
+		SoundConfig.fxVolume = SoundConfig.musicVolume = 1f;
+		FxVolumeSlider fx = null;
+		MusicVolumeSlider music = null;
+		SettingsBackToMenu back = null;
+		Host.Build(() =>
+		{
+			Make<SoundListSettings>("Sounds");
+			Make<SceneLoader>("Loader").gameObject.AddComponent<CameraFade>();
+			GUI3DPanel p = Panel("GUI", out GUI3DManager _);
+			fx = Item<FxVolumeSlider>(p, 400f, 300f);
+			music = Item<MusicVolumeSlider>(p, 400f, 200f);
+			back = Item<SettingsBackToMenu>(p, 400f, 100f);
+		});
+		Host.Run(0.5f);
+		Assert.Equal(100, fx.Progress);
+		SoundManager.PlayMusic(0);
+		Host.SetPointer(new Vector2(370f, 300f), true);
+		Host.Frame();
+		Assert.Equal(0.2f, SoundConfig.fxVolume, 3);
+		Assert.Equal(0.2f, SoundManager.FxVolume, 3);
+		Assert.Equal(0f, Source("Sounds", 1).time, 3);
+		Host.SetPointer(new Vector2(380f, 300f), true);
+		Host.Frame(0.05f);
+		Assert.Equal(0.3f, SoundManager.FxVolume, 3);
+		Assert.Equal(0.05f, Source("Sounds", 1).time, 3);
+		Host.Frame(0.06f);
+		Assert.Equal(0f, Source("Sounds", 1).time, 3);
+		Host.SetPointer(new Vector2(380f, 300f), false);
+		Host.Frame();
+		Tap(music);
+		Assert.Equal(0.5f, SoundConfig.musicVolume, 3);
+		Assert.Equal(0.5f, Source("Sounds", 0).volume, 3);
+		Tap(back);
+		Assert.Equal(0.3f, PlayerPrefs.GetFloat("fxVolume"), 3);
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("musicVolume"), 3);
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "MainMenu_Android", 60));
+	}
 }

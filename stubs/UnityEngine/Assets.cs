@@ -360,8 +360,10 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
         public static void LogError(object message, Object context) { Write("Error: ", message); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        /// <summary>For the host, as no scene view shows them: the lines drawn since the reset (start, end).</summary>
+        public static readonly List<KeyValuePair<Vector3, Vector3>> Lines = new List<KeyValuePair<Vector3, Vector3>>();
+        public static void DrawLine(Vector3 start, Vector3 end) { Lines.Add(new KeyValuePair<Vector3, Vector3>(start, end)); }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { DrawLine(start, end); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 

@@ -853,9 +853,10 @@ namespace UnityEngine
 		public static int depth;
 		public static bool enabled = true;
 		internal static void BeginFrame() { field = 0; Host.Shown.Clear(); }
-		internal static void EndFrame() { Host.clicks.Clear(); Host.typed.Clear(); }
+		internal static void EndFrame() { Host.clicks.Clear(); Host.typed.Clear(); Host.clickAt = null; }
 		internal static void Show(string text) { if (text != null) Host.Shown.Add(text); }
 		internal static bool Clicked(string text) { Show(text); return enabled && Host.clicks.Contains(text); }
+		static bool Clicked(Rect position, string text) { return Clicked(text) || enabled && Host.clickAt.HasValue && position.Contains(Host.clickAt.Value); }
 		internal static string Field(string text)
 		{
 			string typed;
@@ -869,8 +870,8 @@ namespace UnityEngine
 		public static void Box(Rect position, string text) { Show(text); }
 		public static void Box(Rect position, string text, GUIStyle style) { Show(text); }
 		public static void DrawTexture(Rect position, Texture image) { }
-		public static bool Button(Rect position, string text) { return Clicked(text); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(text); }
+		public static bool Button(Rect position, string text) { return Clicked(position, text); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(position, text); }
 		public static string TextField(Rect position, string text) { return Field(text); }
 		public static string TextField(Rect position, string text, int maxLength) { string s = Field(text); return s.Length > maxLength ? s.Substring(0, maxLength) : s; }
 		public static string TextArea(Rect position, string text) { return Field(text); }

@@ -13,6 +13,7 @@ namespace UnityEngine
 		internal static Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		internal static HashSet<string> clicks = new HashSet<string>();
 		internal static Dictionary<int, string> typed = new Dictionary<int, string>();
+		internal static Vector2? clickAt;
 		/// <summary>Texts that the OnGUI calls of the last frame showed (labels, boxes, buttons, fields).</summary>
 		public static List<string> Shown = new List<string>();
 		public static List<string> OpenedUrls = new List<string>();
@@ -28,7 +29,8 @@ namespace UnityEngine
 			World.pendingDestroy.Clear();
 			World.pendingLevel = null;
 			World.deferAwake = 0;
-			levels.Clear(); clicks.Clear(); typed.Clear(); Shown.Clear(); OpenedUrls.Clear();
+			levels.Clear(); clicks.Clear(); typed.Clear(); Shown.Clear(); OpenedUrls.Clear(); Debug.Lines.Clear();
+			clickAt = null;
 			QuitCalled = false;
 			Physics.ignored.Clear();
 			Time.time = Time.fixedTime = Time.deltaTime = Time.realtimeSinceStartup = Time.levelLoadTime = 0f;
@@ -103,6 +105,8 @@ namespace UnityEngine
 
 		/// <summary>Clicks the OnGUI button with this text in the next frame.</summary>
 		public static void ClickButton(string text) { clicks.Add(text); }
+		/// <summary>Clicks the OnGUI button whose rect holds this point (GUI coordinates, top left 0,0) in the next frame.</summary>
+		public static void ClickAt(Vector2 point) { clickAt = point; }
 		/// <summary>Types into the index-th text field drawn by OnGUI in the next frame.</summary>
 		public static void Type(string text, int fieldIndex = 0) { typed[fieldIndex] = text; }
 
