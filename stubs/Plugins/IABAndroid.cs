@@ -3,7 +3,6 @@
 // billing supported, nothing to restore, every purchase failed (or cancelled). Only a test's own call to
 // AnswerNextPurchase may make one purchase succeed.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class IABAndroid
@@ -17,15 +16,15 @@ public static class IABAndroid
 
 	public static void init(string publicKey) { Debug.Log("IABAndroid.init"); }
 
-	public static void startCheckBillingAvailableRequest() { IABAndroidManager.Later(() => IABAndroidManager.Raise(IABAndroidManager.billingSupportedEvent, true)); }
+	public static void startCheckBillingAvailableRequest() { NativeAnswers.Later(() => IABAndroidManager.Raise(IABAndroidManager.billingSupportedEvent, true)); }
 
-	public static void restoreTransactions() { IABAndroidManager.Later(() => { if (IABAndroidManager.transactionsRestoredEvent != null) IABAndroidManager.transactionsRestoredEvent(); }); }
+	public static void restoreTransactions() { NativeAnswers.Later(() => { if (IABAndroidManager.transactionsRestoredEvent != null) IABAndroidManager.transactionsRestoredEvent(); }); }
 
 	public static void purchaseProduct(string productId)
 	{
 		Answer answer = next;
 		next = Answer.Failed;
-		IABAndroidManager.Later(() =>
+		NativeAnswers.Later(() =>
 		{
 			if (answer == Answer.Succeeded) IABAndroidManager.Raise(IABAndroidManager.purchaseSucceededEvent, productId);
 			else if (answer == Answer.Cancelled) IABAndroidManager.Raise(IABAndroidManager.purchaseCancelledEvent, productId);
@@ -40,23 +39,5 @@ public class IABAndroidManager : MonoBehaviour
 	public static Action<string> purchaseSucceededEvent, purchaseCancelledEvent, purchaseFailedEvent, transactionRestoreFailedEvent;
 	public static Action transactionsRestoredEvent;
 
-	static Queue<Action> answers = new Queue<Action>();
-	static IABAndroidManager instance;
-
 	internal static void Raise<T>(Action<T> e, T value) { if (e != null) e(value); }
-
-	internal static void Later(Action answer)
-	{
-		if (instance == null)
-		{
-			instance = new GameObject("IABAndroidManager").AddComponent<IABAndroidManager>();
-			DontDestroyOnLoad(instance.gameObject);
-		}
-		answers.Enqueue(answer);
-	}
-
-	void Update()
-	{
-		while (answers.Count > 0) answers.Dequeue()();
-	}
 }
