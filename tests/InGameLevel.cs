@@ -1,0 +1,283 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The engine's part for the InGame level, the GameOver level it leads to and the LoadingScreen between levels, as
+/// their scenes would hold them (scenes are not written). Use:
+///   InGameLevel level = InGameLevel.Register();   // the prefabs, the kept SceneParamsManager, Host.Level(...) x3
+///   level.Play("Easy", "Fred", false);            // PlayGameButton's pushes (tutorial, level, avatar, "Play"), InGame
+///   level.Replay("currentreplay.replay");         // "Load Replay" (a level given: "View Replay"), InGame
+///   Host.Run(3f); InGameLevel.Tap(level.Pause);  // frames; a GUI3D button tapped through the GUI3DManager
+///   ... InGameLevel.Quit() in the test's Dispose  // OnDisable all round (GameLogic unfreezes), per-run statics reset
+/// Register(inGame, gameOver) runs the given actions inside the levels' builds, so that more objects can be put in them
+/// (e.g. buttons under the replay panels). The fields are the objects of the level built last; Avatar and Part(name)
+/// find the spawned avatar. Each build puts GameLogic first, so its Awake spawns the avatar before the other scripts
+/// wake (LevelFactory and the obstacles find it in Awake).
+/// Inspector values chosen here: the avatar's MetersFactor is 1 (a unit a metre), falling speeds 20 to 60 (level 1:
+/// 24, level 5: 40, level 10: 60), one kind of rubbish twice; blocks are 10 apart, 5 visible, a level every 100 m,
+/// no relocation (DistanceBeforeRelocate far beyond any test's fall); Types are Empty (0), Floor (1), Grid (2) and an
+/// "obstacle" holding a Stake (3, every level's list); two F-R-E-D items, decal pools of 4.
+/// The avatar prefab: a root "Fred" with AvatarMovement, torso1 (the root part: Rigidbody, no joint) under it and the
+/// ten other parts under torso1, each with MemberBehaviour, Rigidbody, BoxCollider, MeshRenderer and a Wund emitter
+/// prefab, and a CharacterJoint on the part it hangs from. There is no physics solver: only torso1 has gravity, the
+/// others ride on it (as the joints would hold them); collisions, triggers and joint breaks are the test's to deliver.
+/// </summary>
+public class InGameLevel
+{
+	public static readonly string[] Parts = { "torso1", "torso2", "head", "leftarm1", "leftarm2", "rightarm1", "rightarm2", "leftleg1", "leftleg2", "rightleg1", "rightleg2" };
+	static readonly int[] JoinedTo = { -1, 0, 1, 1, 3, 1, 5, 0, 7, 0, 9 };
+
+	public GameObject AvatarPrefab, Wund, Splat, Item;
+	public GameObject[] Blocks;
+	public SceneParamsManager Params;
+	// InGame
+	public GameLogic Logic;
+	public LevelFactory Factory;
+	public ItemManager Items;
+	public ReplayManager ReplayManager;
+	public TutorialManager Tutorial;
+	public Stats Stats;
+	public GlobalDispatcher Dispatcher;
+	public AchievementsManager Achievements;
+	public SceneLoader Loader;
+	public Follow Camera;
+	public GUI3DManager Gui;
+	public GUI3DPanel HiScorePanel, PauseButtonPanel, PausePanel, KOPanel, LettersPanel, PopupPanel;
+	public GUI3DPanel ReplayPanel, ReplayPanelWithoutSave, ReplayIconsPanel, ReplayIconsPanelWithoutSave;
+	public GUI3DText Score, HiScore, PopupTitle;
+	public PauseButton Pause;
+	public ResumeGameButton Resume;
+	public BackToMenuButton BackToMenu;
+	public ResetGameButton Retry;
+	public AchievementPopup Popup;
+	// GameOver
+	public NewspaperManager Newspaper;
+	public GUI3DText Title, TotalMeters, Meters, Fractures, Amputations, Liters, Dollars;
+	public PlayAgainButton PlayAgain;
+
+	public AvatarMovement Avatar { get { return (AvatarMovement)UnityEngine.Object.FindObjectOfType(typeof(AvatarMovement)); } }
+	public MemberBehaviour Part(string name) { return GameObject.Find(name).GetComponent<MemberBehaviour>(); }
+	/// <summary>The shaft blocks in play (active block instances), highest first.</summary>
+	public GameObject[] ActiveBlocks
+	{
+		get { return Blocks.SelectMany(b => GameObject.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.name == b.name + "(Clone)"))
+			.Select(t => t.gameObject).OrderByDescending(g => g.transform.position.y).ToArray(); }
+	}
+
+	public static InGameLevel Register(Action<InGameLevel> inGame = null, Action<InGameLevel> gameOver = null)
+	{
+		InGameLevel l = new InGameLevel();
+		l.Prefabs();
+		Host.Build(() => l.Params = new GameObject("SceneParams").AddComponent<SceneParamsManager>());
+		Host.Level("InGame", () => { l.BuildInGame(); if (inGame != null) inGame(l); });
+		Host.Level("GameOver", () => { l.BuildGameOver(); if (gameOver != null) gameOver(l); });
+		Host.Level("LoadingScreen", () => { new GameObject("Loader").AddComponent<LoaderProxy>(); new GameObject("Panel").AddComponent<GUI3DPanel>(); });
+		return l;
+	}
+
+	/// <summary>A round as PlayGameButton starts it: tutorial flag, level, avatar and "Play" pushed, then InGame.</summary>
+	public void Play(string level = "Easy", string avatar = "Fred", bool tutorial = false)
+	{
+		Params.Push(tutorial); Params.Push(level); Params.Push(avatar); Params.Push("Play");
+		Host.Load("InGame");
+	}
+
+	/// <summary>A saved replay played in InGame: "Load Replay", or "View Replay" when a level is given.</summary>
+	public void Replay(string file, string level = null)
+	{
+		Params.Push(file);
+		if (level != null) Params.Push(level);
+		Params.Push(level == null ? "Load Replay" : "View Replay");
+		Host.Load("InGame");
+	}
+
+	/// <summary>Taps a GUI3D object: the pointer down on its centre for a frame, lifted the next.</summary>
+	public static void Tap(Component c)
+	{
+		Host.SetPointer(c.transform.position, true); Host.Frame();
+		Host.SetPointer(c.transform.position, false); Host.Frame();
+	}
+
+	/// <summary>Ends the run as the app's end would: the level's scripts are disabled, the per-run statics start afresh.</summary>
+	public static void Quit()
+	{
+		Host.Load("Quit");
+		typeof(RateUs).GetField("sessionStarted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+	}
+
+	void Prefabs()
+	{
+		Wund = Host.Prefab("Wund", w => w.AddComponent<ParticleEmitter>());
+		Splat = Host.Prefab("Splat", s => { s.AddComponent<MeshRenderer>(); s.AddComponent<BloodBehaviour>(); s.AddComponent<SplatBehaviour>(); s.AddComponent<MeshFilter>(); });
+		GameObject crater = Host.Prefab("Crater", null), rubbish = Host.Prefab("Rubbish", r => r.AddComponent<BoxCollider>());
+		AvatarPrefab = Host.Prefab("Fred", root =>
+		{
+			MemberBehaviour[] m = new MemberBehaviour[Parts.Length];
+			for (int i = 0; i < m.Length; i++)
+			{
+				GameObject p = new GameObject(Parts[i]);
+				p.transform.parent = i == 0 ? root.transform : m[0].transform;
+				p.AddComponent<BoxCollider>();
+				p.AddComponent<Rigidbody>().useGravity = i == 0;
+				m[i] = p.AddComponent<MemberBehaviour>();
+				m[i].IsRoot = i == 0;
+				m[i].Wund = Wund;
+				m[i].memberRenderer = p.AddComponent<MeshRenderer>();
+				if (i > 0) p.AddComponent<CharacterJoint>().connectedBody = m[JoinedTo[i]].rigidbody;
+			}
+			AvatarMovement a = root.AddComponent<AvatarMovement>();
+			a.Root = m[0].rigidbody;
+			a.Crater = crater;
+			a.Rubbish = new[] { rubbish };
+			a.RubbishCount = 2;
+			a.MetersFactor = 1f;
+			a.MinFallingSpeed = 20f;
+			a.MaxFallingSpeed = 60f;
+		});
+		Blocks = new[] { "Empty", "Floor", "Grid", "obstacle" }.Select(n => Host.Prefab(n, b =>
+		{
+			b.AddComponent<BoxCollider>();
+			b.AddComponent<MeshRenderer>().tag = "Material1";
+			if (n != "obstacle") return;
+			GameObject s = new GameObject("Stake") { tag = "Stake" };
+			s.transform.parent = b.transform;
+			s.AddComponent<BoxCollider>();
+			s.AddComponent<Rigidbody>().isKinematic = true;
+			s.AddComponent<Stake>();
+		})).ToArray();
+		Item = Host.Prefab("Item", i =>
+		{
+			i.tag = "Item";
+			i.AddComponent<SphereCollider>().isTrigger = true;
+			i.AddComponent<MeshRenderer>();
+			i.AddComponent<Light>();
+			i.AddComponent<FredItem>().Materials = new[] { new Material(), new Material(), new Material(), new Material() };
+		});
+	}
+
+	static T Make<T>(string name, Component parent = null, float x = 400f, float y = 240f) where T : Component
+	{
+		T c = new GameObject(name).AddComponent<T>();
+		if (parent != null) c.transform.parent = parent.transform;
+		c.transform.position = new Vector3(x, y, 0f);
+		c.transform.localScale = new Vector3(80f, 40f, 1f);
+		return c;
+	}
+
+	static GUI3DPanel Hidden(string name, Component parent)
+	{
+		GUI3DPanel p = Make<GUI3DPanel>(name, parent);
+		p.Visible = p.CheckEvents = false;
+		return p;
+	}
+
+	void Common()
+	{
+		Loader = Make<SceneLoader>("SceneLoader");
+		Loader.gameObject.AddComponent<CameraFade>();
+		Gui = Make<GUI3DManager>("GUI");
+	}
+
+	void BuildInGame()
+	{
+		Logic = Make<GameLogic>("GameLogic");
+		Logic.Avatars = new[] { "Fred" };
+		Logic.AvatarPrefabs = new[] { AvatarPrefab };
+		new GameObject("Sounds").AddComponent<SoundListInGame>();
+		new GameObject("RandomTable").AddComponent<RandomTable>();
+		Dispatcher = Make<GlobalDispatcher>("GlobalDispatcher");
+		Stats = Make<Stats>("Stats");
+		Achievements = Make<AchievementsManager>("Achievements");
+		Common();
+		Camera = Make<Follow>("Main Camera");
+		Camera.tag = "MainCamera";
+		Camera.gameObject.AddComponent<Camera>();
+		foreach (string n in new[] { "BigSplatFactory", "DecalsFactory", "BloodCamera" })
+		{
+			DecalsFactory d = Make<DecalsFactory>(n);
+			d.Type = Splat;
+			d.Count = 4;
+		}
+		ReplayManager = Make<ReplayManager>("ReplayManager");
+		ReplayManager.MainCamera = Camera.gameObject;
+		Factory = Make<LevelFactory>("LevelFactory");
+		Items = Factory.gameObject.AddComponent<ItemManager>();
+		Items.Types = new[] { Item };
+		Items.CountPerTypes = new[] { 2 };
+		Factory.MainCamera = Camera.gameObject;
+		Factory.Types = Blocks;
+		Factory.CountsPerType = Factory.CommonBlocksTypes = new int[0];
+		Factory.EmptyBlocksTypes = new[] { 0 };
+		Factory.FloorType = 1;
+		Factory.GridType = 2;
+		Factory.BlocksTypesLevel1 = Factory.BlocksTypesLevel2 = Factory.BlocksTypesLevel3 = Factory.BlocksTypesLevel4 = Factory.BlocksTypesLevel5 =
+			Factory.BlocksTypesLevel6 = Factory.BlocksTypesLevel7 = Factory.BlocksTypesLevel8 = Factory.BlocksTypesLevel9 = Factory.BlocksTypesLevel10 = new[] { 3 };
+		Factory.MetersPerLevel = 100;
+		Factory.DistanceBeforeRelocate = 1e6f;
+
+		// The pause panel comes before the pause button: Escape is then read by ResumeGameButton before PauseButton.
+		PausePanel = Hidden("PausePanel", Gui);
+		Resume = Make<ResumeGameButton>("Resume", PausePanel, 400f, 300f);
+		BackToMenu = Make<BackToMenuButton>("BackToMenu", PausePanel, 400f, 200f);
+		Retry = Make<ResetGameButton>("Retry", PausePanel, 400f, 100f);
+		Resume.PauseScreen = PausePanel;
+		PauseButtonPanel = Make<GUI3DPanel>("PauseButtonPanel", Gui);
+		Pause = Make<PauseButton>("Pause", PauseButtonPanel, 40f, 440f);
+		Pause.PauseScreen = PausePanel;
+		HiScorePanel = Make<GUI3DPanel>("HiScorePanel", Gui);
+		Logic.HiScore = HiScore = Make<GUI3DText>("HiScore", HiScorePanel);
+		Logic.HiScoreShadow = Make<GUI3DText>("HiScoreShadow", HiScorePanel);
+		Score = Make<GUI3DText>("Score", HiScorePanel);
+		Score.gameObject.AddComponent<ScoreGUI>();
+		KOPanel = Hidden("KO", Gui);
+		KOPanel.gameObject.AddComponent<KOGUI>();
+		Logic.HiScorePanel = HiScorePanel;
+		Logic.PauseButtonPanel = PauseButtonPanel;
+		Logic.ReplayPanel = ReplayPanel = Hidden("ReplayPanel", Gui);
+		Logic.ReplayPanelWithoutSave = ReplayPanelWithoutSave = Hidden("ReplayPanelWithoutSave", Gui);
+		Logic.ReplayIconsPanel = ReplayIconsPanel = Hidden("ReplayIconsPanel", Gui);
+		Logic.ReplayIconsPanelWithoutSave = ReplayIconsPanelWithoutSave = Hidden("ReplayIconsPanelWithoutSave", Gui);
+
+		PopupPanel = Hidden("AchievementPopup", Gui);
+		Popup = PopupPanel.gameObject.AddComponent<AchievementPopup>();
+		PopupTitle = Make<GUI3DText>("Title", PopupPanel);
+		Popup.Icon = Make<GUI3DObject>("Icon", PopupPanel);
+		LettersPanel = Hidden("Letters", Gui);
+		LettersGUI letters = LettersPanel.gameObject.AddComponent<LettersGUI>();
+		letters.F = Make<GUI3DObject>("F", LettersPanel);
+		letters.R = Make<GUI3DObject>("R", LettersPanel);
+		letters.E = Make<GUI3DObject>("E", LettersPanel);
+		letters.D = Make<GUI3DObject>("D", LettersPanel);
+		letters.AchievementsPanel = PopupPanel;
+
+		Tutorial = Make<TutorialManager>("Tutorial");
+		Tutorial.Background = Make<GUI3DPanel>("TutorialBackground", Gui);
+		Tutorial.Steps = Enumerable.Range(1, 6).Select(i => Make<GUI3DPanel>("Step" + i, Gui)).ToArray();
+	}
+
+	void BuildGameOver()
+	{
+		new GameObject("Sounds").AddComponent<SoundListGameOver>();
+		Common();
+		GUI3DPanel page = Make<GUI3DPanel>("Page", Gui);
+		PlayAgain = Make<PlayAgainButton>("PlayAgain", page, 700f, 40f);
+		Newspaper = Make<NewspaperManager>("Newspaper");
+		Newspaper.Title = Title = Make<GUI3DText>("Title", page);
+		Newspaper.SubTitle = Make<GUI3DText>("SubTitle", page);
+		Newspaper.PicComment = Make<GUI3DText>("PicComment", page);
+		Newspaper.TotalMeters = TotalMeters = Make<GUI3DText>("TotalMeters", page);
+		Newspaper.Picture = Make<GUI3DObject>("Picture", page);
+		Newspaper.FredMeters = Meters = Make<GUI3DText>("Meters", page);
+		Newspaper.FredFractures = Fractures = Make<GUI3DText>("Fractures", page);
+		Newspaper.FredAmputations = Amputations = Make<GUI3DText>("Amputations", page);
+		Newspaper.FredLiters = Liters = Make<GUI3DText>("Liters", page);
+		Newspaper.FredDollars = Dollars = Make<GUI3DText>("Dollars", page);
+		Newspaper.Titles = new[] { "FRED FALLS DOWN A SHAFT" };
+		Newspaper.Subtitles = new[] { "Doctors puzzled" };
+		Newspaper.PicComments = new[] { "Fred, before" };
+		Newspaper.TotalMetersTxt = "[meters] m";
+		Newspaper.FredKorContent = Newspaper.DummyKorContent = new GUI3DObject[0];
+		Newspaper.FredKorText = Newspaper.DummyKorText = new GUI3DText[0];
+	}
+}
