@@ -21,7 +21,7 @@ public class AchievementsManager : MonoBehaviour
 	public string ArmpitDesc = "Lose an entire arm.";
 	public string ArmpitId = "armpit";
 	
-	public string AthleteFootName = "Athlete???s Foot";
+	public string AthleteFootName = "Athlete’s Foot";
 	public string AthleteFootDesc = "Break all bones of a foot without any other injuries.";
 	public string AthleteFootId = "athletesfoot";
 	
@@ -61,7 +61,7 @@ public class AchievementsManager : MonoBehaviour
 	public string OneSidedDesc = "Lose an arm and leg on ONLY one side of your body.";
 	public string OneSidedId = "onesided";
 	
-	public string ChildPerspectiveName = "Child???s Perspective";
+	public string ChildPerspectiveName = "Child’s Perspective";
 	public string ChildPerspectiveDesc = "Lose both feet.";
 	public string ChildPerspectiveId = "childsperspective";
 	
@@ -73,7 +73,7 @@ public class AchievementsManager : MonoBehaviour
 	public string PulverizedKneeDesc = "Take a devastating blow to a single knee.";
 	public string PulverizedKneeId = "knee";
 	
-	public string ElbowName = "360?? Elbow";
+	public string ElbowName = "360° Elbow";
 	public string ElbowDesc = "Completely dislocate your forearm.";
 	public string ElbowId = "elbow";
 	
@@ -174,7 +174,7 @@ public class AchievementsManager : MonoBehaviour
 	public string ShishKebabId = "shishkebab";
 	
 	public string PiercingName = "Piercing gone wrong";
-	public string PiercingDesc = "As a coup de gr??ce , impale yourself.";
+	public string PiercingDesc = "As a coup de grâce , impale yourself.";
 	public string PiercingId = "piercinggonewrong";
 
 	public bool TestOffline = false;
@@ -429,8 +429,12 @@ public class AchievementsManager : MonoBehaviour
 						injuryProc2 = true;
 						break;
 					case "Medium":
+						OnAchieved( InjuryProc2NormalName, InjuryProc2NormalDesc, InjuryProc2NormalIcon, InjuryProc2NormalId );
+						injuryProc2 = true;
 						break;
 					case "Hard":
+						OnAchieved( InjuryProc2HardName, InjuryProc2HardDesc, InjuryProc2HardIcon, InjuryProc2HardId );
+						injuryProc2 = true;
 						break;
 					}
 				}

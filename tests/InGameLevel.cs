@@ -16,7 +16,8 @@ using UnityEngine;
 /// wake (LevelFactory and the obstacles find it in Awake).
 /// Inspector values chosen here: the avatar's MetersFactor is 1 (a unit a metre), falling speeds 20 to 60 (level 1:
 /// 24, level 5: 40, level 10: 60), one kind of rubbish twice; blocks are 10 apart, 5 visible, a level every 100 m,
-/// no relocation (DistanceBeforeRelocate far beyond any test's fall); Types are Empty (0), Floor (1), Grid (2) and an
+/// no relocation (DistanceBeforeRelocate far beyond any test's fall); the replay format "0.2" (the one Save writes, with
+/// the avatar's name); Types are Empty (0), Floor (1), Grid (2) and an
 /// "obstacle" holding a Stake (3, every level's list); two F-R-E-D items, decal pools of 4.
 /// The avatar prefab: a root "Fred" with AvatarMovement, torso1 (the root part: Rigidbody, no joint) under it and the
 /// ten other parts under torso1, each with MemberBehaviour, Rigidbody, BoxCollider, MeshRenderer and a Wund emitter
@@ -161,7 +162,7 @@ public class InGameLevel
 		T c = new GameObject(name).AddComponent<T>();
 		if (parent != null) c.transform.parent = parent.transform;
 		c.transform.position = new Vector3(x, y, 0f);
-		c.transform.localScale = new Vector3(80f, 40f, 1f);
+		if (c is GUI3DObject && !(c is GUI3DPanel)) c.transform.localScale = new Vector3(80f, 40f, 1f);
 		return c;
 	}
 
@@ -201,6 +202,7 @@ public class InGameLevel
 		}
 		ReplayManager = Make<ReplayManager>("ReplayManager");
 		ReplayManager.MainCamera = Camera.gameObject;
+		ReplayManager.Version = "0.2";
 		Factory = Make<LevelFactory>("LevelFactory");
 		Items = Factory.gameObject.AddComponent<ItemManager>();
 		Items.Types = new[] { Item };

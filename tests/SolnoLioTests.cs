@@ -22,7 +22,7 @@ public class SolnoLioTests : GameTest
 
 	public override void Dispose() { Restart(); base.Dispose(); }
 
-	static void Restart()
+	internal static void Restart()
 	{
 		foreach (KeyValuePair<FieldInfo, object> p in initial)
 			p.Key.SetValue(null, p.Value is System.Collections.ICollection ? Activator.CreateInstance(p.Value.GetType()) : p.Value);
