@@ -5,24 +5,26 @@ using UnityEngine;
 /// <summary>
 /// The engine's part for the InGame level, the GameOver level it leads to and the LoadingScreen between levels, as
 /// their scenes would hold them (scenes are not written). Use:
-///   InGameLevel level = InGameLevel.Register();   // the prefabs, the kept SceneParamsManager, Host.Level(...) x3
-///   level.Play("Easy", "Fred", false);            // PlayGameButton's pushes (tutorial, level, avatar, "Play"), InGame
-///   level.Replay("currentreplay.replay");         // "Load Replay" (a level given: "View Replay"), InGame
-///   Host.Run(3f); InGameLevel.Tap(level.Pause);  // frames; a GUI3D button tapped through the GUI3DManager
-///   ... InGameLevel.Quit() in the test's Dispose  // OnDisable all round (GameLogic unfreezes), per-run statics reset
-/// Register(inGame, gameOver) runs the given actions inside the levels' builds, so that more objects can be put in them
-/// (e.g. buttons under the replay panels). The fields are the objects of the level built last; Avatar and Part(name)
-/// find the spawned avatar. Each build puts GameLogic first, so its Awake spawns the avatar before the other scripts
-/// wake (LevelFactory and the obstacles find it in Awake).
-/// Inspector values chosen here: the avatar's MetersFactor is 1 (a unit a metre), falling speeds 20 to 60 (level 1:
-/// 24, level 5: 40, level 10: 60), one kind of rubbish twice; blocks are 10 apart, 5 visible, a level every 100 m,
-/// no relocation (DistanceBeforeRelocate far beyond any test's fall); the replay format "0.2" (the one Save writes, with
-/// the avatar's name); Types are Empty (0), Floor (1), Grid (2) and an
-/// "obstacle" holding a Stake (3, every level's list); two F-R-E-D items, decal pools of 4.
-/// The avatar prefab: a root "Fred" with AvatarMovement, torso1 (the root part: Rigidbody, no joint) under it and the
-/// ten other parts under torso1, each with MemberBehaviour, Rigidbody, BoxCollider, MeshRenderer and a Wund emitter
-/// prefab, and a CharacterJoint on the part it hangs from. There is no physics solver: only torso1 has gravity, the
-/// others ride on it (as the joints would hold them); collisions, triggers and joint breaks are the test's to deliver.
+///   InGameLevel level = InGameLevel.Register();  // prefabs, a kept SceneParamsManager, Host.Level for the 3 levels
+///   level.Play("Medium", "Fred", false);         // PlayGameButton's pushes (tutorial, level, avatar, "Play"), InGame
+///   level.Replay("currentreplay.replay");        // "Load Replay" (with a level: "View Replay" of it), InGame
+///   Host.Run(3f); InGameLevel.Tap(level.Pause);  // frames; a GUI3D button tapped through the level's GUI3DManager
+///   InGameLevel.Quit();                          // in the test's Dispose: OnDisable all round, per-run statics reset
+/// Register(inGame, gameOver) runs the actions at the end of those levels' builds, to put more in them (buttons under
+/// ReplayPanel..., Page). The fields are the objects of the level built last; Avatar and Part(name) find the spawned
+/// avatar; ActiveBlocks the shaft blocks in play. GameLogic is built first, so its Awake spawns the avatar before the
+/// other scripts wake (LevelFactory, the block pools' obstacles find it in Awake); the pause panel comes before the
+/// pause button, so Escape reaches ResumeGameButton before PauseButton. GUI3D objects are 80 x 40 pixels, panels at
+/// the screen's centre (800 x 480), buttons: Pause (40, 440), Resume (400, 300), BackToMenu (400, 200), Retry
+/// (400, 100), PlayAgain (700, 40).
+/// Inspector values chosen: MetersFactor 1 (a unit a metre), falling speeds 20 to 60 (cap at level 1: 24, 5: 40,
+/// 10: 60), two rubbish; blocks 10 apart, 5 in play, a level every 100 m, no relocation; replay format "0.2" (the one
+/// Save writes, with the avatar); Types Empty (0), Floor (1), Grid (2), "obstacle" with a Stake (3, every level's
+/// list); two F-R-E-D items; decal pools of 4.
+/// The avatar prefab "Fred": AvatarMovement on the root, torso1 (IsRoot, no joint) under it, the ten other parts under
+/// torso1, each with MemberBehaviour, Rigidbody, BoxCollider, MeshRenderer, the Wund emitter prefab and a
+/// CharacterJoint to the part it hangs from. No physics solver: only torso1 has gravity, the others ride on it (as the
+/// joints would hold them); collisions, triggers, joint breaks and stopping the fall are the test's to deliver.
 /// </summary>
 public class InGameLevel
 {
@@ -55,6 +57,7 @@ public class InGameLevel
 	// GameOver
 	public NewspaperManager Newspaper;
 	public GUI3DText Title, TotalMeters, Meters, Fractures, Amputations, Liters, Dollars;
+	public GUI3DPanel Page;
 	public PlayAgainButton PlayAgain;
 
 	public AvatarMovement Avatar { get { return (AvatarMovement)UnityEngine.Object.FindObjectOfType(typeof(AvatarMovement)); } }
@@ -262,7 +265,7 @@ public class InGameLevel
 	{
 		new GameObject("Sounds").AddComponent<SoundListGameOver>();
 		Common();
-		GUI3DPanel page = Make<GUI3DPanel>("Page", Gui);
+		GUI3DPanel page = Page = Make<GUI3DPanel>("Page", Gui);
 		PlayAgain = Make<PlayAgainButton>("PlayAgain", page, 700f, 40f);
 		Newspaper = Make<NewspaperManager>("Newspaper");
 		Newspaper.Title = Title = Make<GUI3DText>("Title", page);

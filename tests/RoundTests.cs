@@ -203,6 +203,19 @@ public class RoundTests : GameTest
 	}
 
 	[Fact]
+	public void TimeWithoutAHitUnlocksTheProcrastinatorTiersOfTheRoundsLevel()
+	{
+		LogIn();
+		level.Play("Medium");
+		Host.Run(63f);
+		Assert.True(SolnoLio.HasAchievement("injuryproc1medium"));
+		Assert.False(SolnoLio.HasAchievement("injuryproc2medium"));
+		Host.Run(60f);
+		Assert.True(SolnoLio.HasAchievement("injuryproc2medium"));
+		Assert.False(new[] { "injuryproc1", "injuryproc2", "injuryproc2hard", "injuryproc3normal" }.Any(SolnoLio.HasAchievement));
+	}
+
+	[Fact]
 	public void FallingAgainResetsTheDeadTimer()
 	{
 		level.Play();
@@ -295,7 +308,7 @@ public class RoundTests : GameTest
 	}
 
 	[Fact]
-	public void ABrokenJointEmptiesThePartCountsAnAmputationAndBleedsFromBothEndsForAWhile()
+	public void ABrokenJointEmptiesThePartCountsAnAmputationAndBleedsForAWhile()
 	{
 		level.Play();
 		Host.Run(3f);
