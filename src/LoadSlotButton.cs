@@ -52,6 +52,7 @@ public class LoadSlotButton : GUI3DButton {
 		loader = FindObjectOfType(typeof(SceneLoader)) as SceneLoader;
 		if (loader == null) {
 			GameObject newLoaderObj = new GameObject();
+			newLoaderObj.AddComponent<CameraFade>();
 			loader = newLoaderObj.AddComponent<SceneLoader>();
 		}
 		paramsMgr = FindObjectOfType(typeof(SceneParamsManager)) as SceneParamsManager;

@@ -15,7 +15,7 @@ public class ReplayManager : MonoBehaviour
 	public GameObject MainCamera;
 
     public string Magic = "DDL";
-	public string Version = "0.1";
+	public string Version = "0.2";
 	public int MaxIterations = 10000;
 	public float SlowMotionDeaccelFactor = 0.75f;
 	public float SlowMotionAccelFactor = 0.75f;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -37,6 +36,8 @@ public class BackEndTests : GameTest
 
 	public override void Dispose()
 	{
+		InGameLevel.Quit();
+		SolnoLioTests.Restart();
 		server.Dispose();
 		Restart();
 		base.Dispose();
@@ -116,13 +117,27 @@ public class BackEndTests : GameTest
 		Assert.Equal(new[] { saved[1] + "|second|Fred|Medium" }, Bests());
 	}
 
-	[Fact]
-	public void ReplayLoaderFetchesTheReplayItsAddressNamesThenLoadsInGameReplayAndAnUnknownOneShowsNotFound()
+	PlayPauseButton play;
+
+	/// <summary>The InGame levels (InGameReplay among them) with a play button on the replay panel.</summary>
+	InGameLevel Level(Action<InGameLevel> inGame = null)
 	{
+		return InGameLevel.Register(l =>
+		{
+			play = On<PlayPauseButton>(l.ReplayPanel, 300f, 100f);
+			play.PlayPauseButtonText = Text("PlayText");
+			if (inGame != null) inGame(l);
+		});
+	}
+
+	[Fact]
+	public void ReplayLoaderFetchesTheReplayItsAddressNamesWhichInGameReplayPlaysWithItsDifficultyAndAnUnknownOneShowsNotFound()
+	{
+		InGameLevel level = Level();
+		string data = ReplayTests.Round(level);
 		BackEnd();
-		string fn = Save("Fred", "", 3, "QUJD")[1];
+		string fn = Save("Fred", "", 3, data)[1];
 		Host.Level("ReplayLoader", () => { Text("Error"); Text("Loading"); Make<FallingFredBackEnd>("BackEnd"); Make<ReplayLoader>("ReplayLoader"); });
-		Host.Level("InGameReplay", () => { });
 		Host.SetSrcValue("http://web.example/ff/?replay=rep_none.ff");
 		Host.Load("ReplayLoader");
 		Host.Frame();
@@ -133,18 +148,26 @@ public class BackEndTests : GameTest
 		Host.SetSrcValue("http://web.example/ff/?replay=" + fn);
 		Host.Load("ReplayLoader");
 		Until(() => Application.loadedLevelName == "InGameReplay");
-		Assert.Equal(new[] { fn, "QUJD", "Hard" }, new[] { ReplayInfo.filename, ReplayInfo.data, ReplayInfo.difLevel });
+		Assert.Equal(new[] { fn, data, "Hard" }, new[] { ReplayInfo.filename, ReplayInfo.data, ReplayInfo.difLevel });
+		Host.Frame();
+		Assert.True(level.ReplayPanel.renderer.enabled && level.ReplayPanel.CheckEvents);
+		Assert.Equal(new[] { "Hard", "Hard" }, new[] { level.HiScore.Text, level.Logic.HiScoreShadow.Text });
+		Assert.Equal(0f, level.Avatar.Root.transform.position.y);
+		Tap(play);
+		Host.Run(2.5f);
+		Assert.True(level.Avatar.Root.transform.position.y < -20f && level.Part("head").Energy == 90f);
 	}
 
 	[Fact]
 	public void TheBestListShowsItsEntriesShortenedAndAnEntrysButtonLoadsThatReplayAndInGameReplay()
 	{
+		InGameLevel level = Level();
+		string data = ReplayTests.Round(level);
 		BackEnd();
-		string older = Save("A player with a long name", "A description longer than the label", 1, "QUJD")[1];
+		string older = Save("A player with a long name", "A description longer than the label", 1, data)[1];
 		Save("Bob", "Short", 2, "REVG");
 		ReplayBestEntriesLoader loader = null;
 		ReplayBestEntriesLoaderButton second = null;
-		Host.Level("InGameReplay", () => { });
 		Host.Build(() =>
 		{
 			GUI3DPanel panel = Panel(Make<GUI3DManager>("GUI"), "Panel", true);
@@ -164,7 +187,9 @@ public class BackEndTests : GameTest
 			loader.replayEntries.Concat(loader.replayPlayerEntries).Select(t => t.Text));
 		Tap(second);
 		Until(() => Application.loadedLevelName == "InGameReplay");
-		Assert.Equal(new[] { older, "QUJD", "Easy" }, new[] { ReplayInfo.filename, ReplayInfo.data, ReplayInfo.difLevel });
+		Assert.Equal(new[] { older, data, "Easy" }, new[] { ReplayInfo.filename, ReplayInfo.data, ReplayInfo.difLevel });
+		Host.Frame();
+		Assert.True(level.ReplayPanel.renderer.enabled && level.HiScore.Text == "Easy");
 	}
 
 	[Fact]
@@ -256,47 +281,35 @@ public class BackEndTests : GameTest
 	ReplayManager replays;
 
 	/// <summary>
-	/// The replay screen of InGame after a round saved as currentreplay.replay (here a replay of no frames), with
-	/// GameLogic in place but not running: the round itself is not played here. Gives the replay as uploaded.
+	/// A Medium round played to its end, then its replay (currentreplay.replay, written by GameLogic at the end) viewed
+	/// in InGame as ViewReplayButton opens it, with the share panel and its buttons. Gives the replay as uploaded.
 	/// </summary>
 	string ShareScene()
 	{
-		string file = Path.Combine(Application.persistentDataPath, "currentreplay.replay");
-		using (BinaryWriter w = new BinaryWriter(File.Create(file)))
+		InGameLevel level = Level(l =>
 		{
-			w.Write("DDL");
-			w.Write("0.1");
-			w.Write("Fred");
-			for (int i = 0; i < 12; i++) w.Write(i);
-		}
-		Host.Build(() =>
-		{
-			GUI3DManager gui = Make<GUI3DManager>("GUI");
-			replayPanel = Panel(gui, "ReplayPanel", true);
-			sharePanel = Panel(gui, "SharePanel", false);
-			uploadingPanel = Panel(gui, "UploadingPanel", false);
+			replayPanel = l.ReplayPanel;
+			sharePanel = Panel(l.Gui, "SharePanel", false);
+			uploadingPanel = Panel(l.Gui, "UploadingPanel", false);
 			shareButton = On<ShareButton>(replayPanel, 100f, 100f);
 			shareButton.SharePanel = sharePanel;
 			shareButton.ReplayPanel = replayPanel;
 			shareButton.ShareText = Text("ShareText");
-			On<PlayPauseButton>(replayPanel, 300f, 100f).PlayPauseButtonText = Text("PlayText");
 			facebook = On<FacebookButton>(sharePanel, 100f, 300f);
 			twitter = On<TwitterButton>(sharePanel, 300f, 300f);
 			facebook.SharePanel = twitter.SharePanel = sharePanel;
 			facebook.UploadingPanel = twitter.UploadingPanel = uploadingPanel;
 			facebook.ReplayPanel = twitter.ReplayPanel = replayPanel;
 			facebook.ErrorText = twitter.ErrorText = Text("ErrorText");
-			replays = Make<ReplayManager>("ReplayManager");
-			GameLogic logic = Make<GameLogic>("GameLogic");
-			logic.enabled = false;
-			logic.Avatars = new string[0];
-			logic.level = "Medium";
-			Make<GlobalParameters>("GlobalParameters").SocialNetworkMessages = new[] { "Look at my fall!" };
-			Make<SolnoLioSocial>("SolnoLioSocial");
 			Make<FallingFredBackEnd>("BackEnd");
 		});
+		Host.Build(() => Make<SolnoLioSocial>("SolnoLioSocial"));
+		string data = ReplayTests.Round(level, "Medium");
+		level.Replay("currentreplay.replay", "Medium");
 		Host.Frame();
-		return Convert.ToBase64String(File.ReadAllBytes(file));
+		GlobalParameters.Instance.SocialNetworkMessages = new[] { "Look at my fall!" };
+		replays = level.ReplayManager;
+		return data;
 	}
 
 	static string FileOf(string link) { return link.Substring(link.IndexOf("?replay=") + 8); }
@@ -305,7 +318,7 @@ public class BackEndTests : GameTest
 	public void ShareStopsTheReplayAndFacebookPostsTheUploadedReplaysLinkWhichASecondShareReuses()
 	{
 		string data = ShareScene();
-		replays.Playing = true;
+		Tap(play);
 		Tap(shareButton);
 		Assert.False(replays.Playing);
 		Assert.True(sharePanel.Visible && sharePanel.CheckEvents && !replayPanel.CheckEvents);

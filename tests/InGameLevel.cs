@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The engine's part for the InGame level, the GameOver level it leads to and the LoadingScreen between levels, as
 /// their scenes would hold them (scenes are not written). Use:
-///   InGameLevel level = InGameLevel.Register();   // the prefabs, the kept SceneParamsManager, Host.Level(...) x3
+///   InGameLevel level = InGameLevel.Register();   // the prefabs, the kept SceneParamsManager, Host.Level(...) x4
 ///   level.Play("Easy", "Fred", false);            // PlayGameButton's pushes (tutorial, level, avatar, "Play"), InGame
 ///   level.Replay("currentreplay.replay");         // "Load Replay" (a level given: "View Replay"), InGame
 ///   Host.Run(3f); InGameLevel.Tap(level.Pause);  // frames; a GUI3D button tapped through the GUI3DManager
@@ -16,8 +16,7 @@ using UnityEngine;
 /// wake (LevelFactory and the obstacles find it in Awake).
 /// Inspector values chosen here: the avatar's MetersFactor is 1 (a unit a metre), falling speeds 20 to 60 (level 1:
 /// 24, level 5: 40, level 10: 60), one kind of rubbish twice; blocks are 10 apart, 5 visible, a level every 100 m,
-/// no relocation (DistanceBeforeRelocate far beyond any test's fall); the replay format "0.2" (the one Save writes, with
-/// the avatar's name); Types are Empty (0), Floor (1), Grid (2) and an
+/// no relocation (DistanceBeforeRelocate far beyond any test's fall); Types are Empty (0), Floor (1), Grid (2) and an
 /// "obstacle" holding a Stake (3, every level's list); two F-R-E-D items, decal pools of 4.
 /// The avatar prefab: a root "Fred" with AvatarMovement, torso1 (the root part: Rigidbody, no joint) under it and the
 /// ten other parts under torso1, each with MemberBehaviour, Rigidbody, BoxCollider, MeshRenderer and a Wund emitter
@@ -71,7 +70,10 @@ public class InGameLevel
 		InGameLevel l = new InGameLevel();
 		l.Prefabs();
 		Host.Build(() => l.Params = new GameObject("SceneParams").AddComponent<SceneParamsManager>());
-		Host.Level("InGame", () => { l.BuildInGame(); if (inGame != null) inGame(l); });
+		Action build = () => { l.BuildInGame(); if (inGame != null) inGame(l); l.ShelveReplayPanels(); };
+		Host.Level("InGame", build);
+		// The web build's level: the same scene, its GameLogic set to play ReplayInfo.data (playingReplay).
+		Host.Level("InGameReplay", () => { build(); l.Logic.playingReplay = true; });
 		Host.Level("GameOver", () => { l.BuildGameOver(); if (gameOver != null) gameOver(l); });
 		Host.Level("LoadingScreen", () => { new GameObject("Loader").AddComponent<LoaderProxy>(); new GameObject("Panel").AddComponent<GUI3DPanel>(); });
 		return l;
@@ -173,6 +175,19 @@ public class InGameLevel
 		return p;
 	}
 
+	/// <summary>
+	/// The replay panels (and what is put under them) as the scene keeps them: Visible but with their renderers off
+	/// and no events, since GameLogic shows them by SetVisible and CheckEvents alone.
+	/// </summary>
+	void ShelveReplayPanels()
+	{
+		foreach (GUI3DPanel p in new[] { ReplayPanel, ReplayPanelWithoutSave, ReplayIconsPanel, ReplayIconsPanelWithoutSave })
+		{
+			p.Visible = true;
+			p.SetVisible(false);
+		}
+	}
+
 	void Common()
 	{
 		Loader = Make<SceneLoader>("SceneLoader");
@@ -202,7 +217,6 @@ public class InGameLevel
 		}
 		ReplayManager = Make<ReplayManager>("ReplayManager");
 		ReplayManager.MainCamera = Camera.gameObject;
-		ReplayManager.Version = "0.2";
 		Factory = Make<LevelFactory>("LevelFactory");
 		Items = Factory.gameObject.AddComponent<ItemManager>();
 		Items.Types = new[] { Item };
