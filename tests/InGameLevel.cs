@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The engine's part for the InGame level, the GameOver level it leads to and the LoadingScreen between levels, as
 /// their scenes would hold them (scenes are not written). Use:
-///   InGameLevel level = InGameLevel.Register();  // prefabs, a kept SceneParamsManager, Host.Level for the 3 levels
+///   InGameLevel level = InGameLevel.Register();  // prefabs, a kept SceneParamsManager, Host.Level for the 4 levels
 ///   level.Play("Medium", "Fred", false);         // PlayGameButton's pushes (tutorial, level, avatar, "Play"), InGame
 ///   level.Replay("currentreplay.replay");        // "Load Replay" (with a level: "View Replay" of it), InGame
 ///   Host.Run(3f); InGameLevel.Tap(level.Pause);  // frames; a GUI3D button tapped through the level's GUI3DManager
@@ -18,9 +18,8 @@ using UnityEngine;
 /// the screen's centre (800 x 480), buttons: Pause (40, 440), Resume (400, 300), BackToMenu (400, 200), Retry
 /// (400, 100), PlayAgain (700, 40).
 /// Inspector values chosen: MetersFactor 1 (a unit a metre), falling speeds 20 to 60 (cap at level 1: 24, 5: 40,
-/// 10: 60), two rubbish; blocks 10 apart, 5 in play, a level every 100 m, no relocation; replay format "0.2" (the one
-/// Save writes, with the avatar); Types Empty (0), Floor (1), Grid (2), "obstacle" with a Stake (3, every level's
-/// list); two F-R-E-D items; decal pools of 4.
+/// 10: 60), two rubbish; blocks 10 apart, 5 in play, a level every 100 m, no relocation; Types Empty
+/// (0), Floor (1), Grid (2), "obstacle" with a Stake (3, every level's list); two F-R-E-D items; decal pools of 4.
 /// The avatar prefab "Fred": AvatarMovement on the root, torso1 (IsRoot, no joint) under it, the ten other parts under
 /// torso1, each with MemberBehaviour, Rigidbody, BoxCollider, MeshRenderer, the Wund emitter prefab and a
 /// CharacterJoint to the part it hangs from. No physics solver: only torso1 has gravity, the others ride on it (as the
@@ -74,7 +73,10 @@ public class InGameLevel
 		InGameLevel l = new InGameLevel();
 		l.Prefabs();
 		Host.Build(() => l.Params = new GameObject("SceneParams").AddComponent<SceneParamsManager>());
-		Host.Level("InGame", () => { l.BuildInGame(); if (inGame != null) inGame(l); });
+		Action build = () => { l.BuildInGame(); if (inGame != null) inGame(l); l.ShelveReplayPanels(); };
+		Host.Level("InGame", build);
+		// The web build's level: the same scene, its GameLogic set to play ReplayInfo.data (playingReplay).
+		Host.Level("InGameReplay", () => { build(); l.Logic.playingReplay = true; });
 		Host.Level("GameOver", () => { l.BuildGameOver(); if (gameOver != null) gameOver(l); });
 		Host.Level("LoadingScreen", () => { new GameObject("Loader").AddComponent<LoaderProxy>(); new GameObject("Panel").AddComponent<GUI3DPanel>(); });
 		return l;
@@ -176,6 +178,19 @@ public class InGameLevel
 		return p;
 	}
 
+	/// <summary>
+	/// The replay panels (and what is put under them) as the scene keeps them: Visible but with their renderers off
+	/// and no events, since GameLogic shows them by SetVisible and CheckEvents alone.
+	/// </summary>
+	void ShelveReplayPanels()
+	{
+		foreach (GUI3DPanel p in new[] { ReplayPanel, ReplayPanelWithoutSave, ReplayIconsPanel, ReplayIconsPanelWithoutSave })
+		{
+			p.Visible = true;
+			p.SetVisible(false);
+		}
+	}
+
 	void Common()
 	{
 		Loader = Make<SceneLoader>("SceneLoader");
@@ -205,7 +220,6 @@ public class InGameLevel
 		}
 		ReplayManager = Make<ReplayManager>("ReplayManager");
 		ReplayManager.MainCamera = Camera.gameObject;
-		ReplayManager.Version = "0.2";
 		Factory = Make<LevelFactory>("LevelFactory");
 		Items = Factory.gameObject.AddComponent<ItemManager>();
 		Items.Types = new[] { Item };
