@@ -17,13 +17,12 @@ public class GUI3DPanel : GUI3DObject, IGUI3DPanel
 	/// </summary>
 	public bool Visible = true;
 	/// <summary>
-	/// Easing scales the panel up from nothing or down to nothing in EaseTime; without EaseIn or EaseOut it shows
-	/// or hides at once.
+	/// Easing scales the panel up from nothing or down to nothing in half a second; without EaseIn or EaseOut it
+	/// shows or hides at once.
 	/// </summary>
 	public bool EaseIn = true;
 	public bool EaseOut = true;
 	public bool EaseInOnStart;
-	public float EaseTime = 0.5f;
 
 	private IGUI3DInteractiveObject over;
 	private Vector3 last;
@@ -54,7 +53,7 @@ public class GUI3DPanel : GUI3DObject, IGUI3DPanel
 		if (easing == 0)
 			return;
 		time += Time.deltaTime;
-		float f = Mathf.Min(time / EaseTime, 1f);
+		float f = Mathf.Min(time * 2f, 1f);
 		transform.localScale = scale * (easing > 0 ? f : 1f - f);
 		if (f < 1f)
 			return;
@@ -133,7 +132,7 @@ public class GUI3DPanel : GUI3DObject, IGUI3DPanel
 
 	private IGUI3DInteractiveObject Hit(Vector3 position)
 	{
-		foreach (MonoBehaviour m in GetComponentsInChildren<MonoBehaviour>())
+		foreach (GUI3DObject m in GetComponentsInChildren<GUI3DObject>())
 		{
 			IGUI3DInteractiveObject o = m as IGUI3DInteractiveObject;
 			if (o == null || !o.CheckEventsEnabled())

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// Game Center backend. Game Center is an iOS service and this is the Android build, so it is never
 /// available: every command is answered at once as failed through its callback.
@@ -7,16 +5,10 @@ using System.Collections.Generic;
 public class SolnoLioGC : SolnoLioBase
 {
 	const string NotAvailable = "Game Center is not available";
-	static SolnoLioGC instance;
 
 	public static SolnoLioGC GetInstance()
 	{
-		if(instance == null)
-		{
-			instance = new SolnoLioGC();
-		}
-
-		return instance;
+		return new SolnoLioGC();
 	}
 
 	public bool IsSocialNetworkServiceAvailable() { return false; }
@@ -38,13 +30,6 @@ public class SolnoLioGC : SolnoLioBase
 
 	public void OpenAchievements() {}
 
-	public void LoadAchievements(SolnoLioCommandResult onCmdResult)
-	{
-		onCmdResult(SolnoLioCommand.LOAD_ACHIEVEMENTS, false, NotAvailable);
-	}
-
-	public Dictionary<string, SolnoLioAchievementInfo> GetAchievements() { return null; }
-
 	public void UnlockAchievement(string id, SolnoLioCommandResult onCmdResult)
 	{
 		onCmdResult(SolnoLioCommand.REPORT_ACHIEVEMENT, false, NotAvailable);
@@ -58,21 +43,4 @@ public class SolnoLioGC : SolnoLioBase
 	{
 		onCmdResult(SolnoLioCommand.REPORT_SCORE, false, NotAvailable);
 	}
-
-	public void GetScore(SolnoLioTimeScope timeScope, string categoryId, SolnoLioCommandResult onCmdResult)
-	{
-		GetScore(false, timeScope, categoryId, 1, 10, onCmdResult);
-	}
-
-	public void GetScore(bool onlyFriends, SolnoLioTimeScope timeScope, string categoryId, SolnoLioCommandResult onCmdResult)
-	{
-		GetScore(onlyFriends, timeScope, categoryId, 1, 10, onCmdResult);
-	}
-
-	public void GetScore(bool onlyFriends, SolnoLioTimeScope timeScope, string categoryId, int fromRange, int count, SolnoLioCommandResult onCmdResult)
-	{
-		onCmdResult(SolnoLioCommand.LOAD_SCORES, false, NotAvailable);
-	}
-
-	public List<SolnoLioLeaderboardItem> GetScoreData() { return null; }
 }

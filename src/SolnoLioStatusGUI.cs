@@ -1,20 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows SolnoLio's status messages while it logs in. Messages holds a text for each StringConsts
-/// id, in its order; a message stays ShowTime seconds or until SolnoLio hides it.
+/// Shows SolnoLio's status messages while it logs in: a text for each StringConsts id, in its order;
+/// a message stays ShowTime seconds or until SolnoLio hides it.
 /// </summary>
 public class SolnoLioStatusGUI : MonoBehaviour
 {
-	public string[] Messages = {"Connection timed out", "Connecting...", "No internet connection", "Player logged out", "Offline", "Trying to get the leaderboards offline"};
-	public float ShowTime = 3.0f;
+	const float ShowTime = 3.0f;
+	string[] messages = {"Connection timed out", "Connecting...", "No internet connection", "Player logged out", "Offline", "Trying to get the leaderboards offline"};
 
 	string message;
 	float hideTime;
 
 	public void Show(StringConsts id)
 	{
-		message = Messages[(int)id];
+		message = messages[(int)id];
 		hideTime = Time.realtimeSinceStartup + ShowTime;
 	}
 

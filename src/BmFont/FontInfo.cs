@@ -3,14 +3,11 @@ namespace BmFont {
     using System.Xml.Serialization;
 
     /// <summary>
-    /// The descriptor's info element: the face and size the font was made from.
+    /// The descriptor's info element: the face the font was made from.
     /// </summary>
     [System.Serializable()]
     public class FontInfo {
         [System.Xml.Serialization.XmlAttributeAttribute("face")]
         public string Face { get; set; }
-
-        [System.Xml.Serialization.XmlAttributeAttribute("size")]
-        public int Size { get; set; }
     }
 }
