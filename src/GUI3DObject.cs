@@ -17,6 +17,9 @@ public class GUI3DObject : MonoBehaviour, IGUI3DObject
 	/// </summary>
 	public Vector2 TextureOffset1 = new Vector2();
 	public Vector2 TextureAtlasSize1 = new Vector2(1, 1);
+	public GUI3DAdjustScale AdjustScale;
+	public GUI3DJustifyHorizontal JustifyHorizontal;
+	public GUI3DJustifyVertical JustifyVertical;
 
 	protected Mesh mesh;
 
@@ -25,7 +28,9 @@ public class GUI3DObject : MonoBehaviour, IGUI3DObject
 	public Vector3 Size() { return transform.lossyScale; }
 
 	/// <summary>
-	/// Builds the quad and puts ImageMaterial on it.
+	/// Builds the quad and puts ImageMaterial on it, then scales it against the screen by AdjustScale (Stretch fills
+	/// the screen, ...ToFitAspect keep the aspect) and places it by the justify settings: the position as set then
+	/// counts from that edge (or the centre) of the screen to the same edge (or centre) of the quad.
 	/// </summary>
 	protected virtual void Awake()
 	{
@@ -35,6 +40,17 @@ public class GUI3DObject : MonoBehaviour, IGUI3DObject
 		UpdateUV();
 		if (ImageMaterial != null)
 			renderer.material = ImageMaterial;
+		Vector3 size = Size();
+		float fx = Screen.width / size.x, fy = Screen.height / size.y;
+		float max = Mathf.Max(fx, fy), min = Mathf.Min(fx, fy), average = (fx + fy) / 2f;
+		float[] kx = { 1f, fx, fx, 1f, max, min, average }, ky = { 1f, fy, 1f, fy, max, min, average };
+		Vector3 s = transform.localScale;
+		transform.localScale = new Vector3(s.x * kx[(int)AdjustScale], s.y * ky[(int)AdjustScale], s.z);
+		Vector3 p = transform.position;
+		size = Size();
+		float[] x = { p.x, p.x + size.x / 2f, Screen.width + p.x - size.x / 2f, Screen.width / 2f + p.x };
+		float[] y = { p.y, Screen.height / 2f + p.y, Screen.height + p.y - size.y / 2f, p.y + size.y / 2f };
+		transform.position = new Vector3(x[(int)JustifyHorizontal], y[(int)JustifyVertical], p.z);
 	}
 
 	/// <summary>

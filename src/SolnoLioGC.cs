@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// Game Center backend. Game Center is an iOS service and this is the Android build, so it is never
 /// available: every command is answered at once as failed through its callback.
@@ -5,10 +7,16 @@
 public class SolnoLioGC : SolnoLioBase
 {
 	const string NotAvailable = "Game Center is not available";
+	static SolnoLioGC instance;
 
 	public static SolnoLioGC GetInstance()
 	{
-		return new SolnoLioGC();
+		if(instance == null)
+		{
+			instance = new SolnoLioGC();
+		}
+
+		return instance;
 	}
 
 	public bool IsSocialNetworkServiceAvailable() { return false; }
@@ -30,6 +38,13 @@ public class SolnoLioGC : SolnoLioBase
 
 	public void OpenAchievements() {}
 
+	public void LoadAchievements(SolnoLioCommandResult onCmdResult)
+	{
+		onCmdResult(SolnoLioCommand.LOAD_ACHIEVEMENTS, false, NotAvailable);
+	}
+
+	public Dictionary<string, SolnoLioAchievementInfo> GetAchievements() { return null; }
+
 	public void UnlockAchievement(string id, SolnoLioCommandResult onCmdResult)
 	{
 		onCmdResult(SolnoLioCommand.REPORT_ACHIEVEMENT, false, NotAvailable);
@@ -43,4 +58,21 @@ public class SolnoLioGC : SolnoLioBase
 	{
 		onCmdResult(SolnoLioCommand.REPORT_SCORE, false, NotAvailable);
 	}
+
+	public void GetScore(SolnoLioTimeScope timeScope, string categoryId, SolnoLioCommandResult onCmdResult)
+	{
+		GetScore(false, timeScope, categoryId, 1, 10, onCmdResult);
+	}
+
+	public void GetScore(bool onlyFriends, SolnoLioTimeScope timeScope, string categoryId, SolnoLioCommandResult onCmdResult)
+	{
+		GetScore(onlyFriends, timeScope, categoryId, 1, 10, onCmdResult);
+	}
+
+	public void GetScore(bool onlyFriends, SolnoLioTimeScope timeScope, string categoryId, int fromRange, int count, SolnoLioCommandResult onCmdResult)
+	{
+		onCmdResult(SolnoLioCommand.LOAD_SCORES, false, NotAvailable);
+	}
+
+	public List<SolnoLioLeaderboardItem> GetScoreData() { return null; }
 }
