@@ -1,5 +1,5 @@
 // Stand-in for the AdMob plugin (AdMobAndroid, AdMobAndroidAd): not AdMob, no ad is fetched. It keeps whether a
-// banner shows, of which kind and where, for the host to read. Its screen has the base density (1).
+// banner shows and where, for the host to read. Its screen has the base density (1).
 using UnityEngine;
 
 public enum AdMobAndroidAd
@@ -9,17 +9,14 @@ public enum AdMobAndroidAd
 
 public static class AdMobAndroid
 {
-	public static string PublisherId;
 	public static bool BannerShown;
-	public static AdMobAndroidAd Banner;
 	public static Vector2 BannerPosition;
 
-	public static void init(string publisherId) { PublisherId = publisherId; }
+	public static void init(string publisherId) { }
 
 	public static void createBanner(AdMobAndroidAd type, float xPos, float yPos)
 	{
 		BannerShown = true;
-		Banner = type;
 		BannerPosition = new Vector2(xPos, yPos);
 	}
 

@@ -1,10 +1,7 @@
-// Stand-in for the Detonator explosion-effect asset (Detonator): not the effect, nothing is drawn. Explode()
-// records that it went off.
+// Stand-in for the Detonator explosion-effect asset (Detonator): not the effect, nothing is drawn.
 using UnityEngine;
 
 public class Detonator : MonoBehaviour
 {
-	public bool Exploded;
-
-	public void Explode() { Exploded = true; }
+	public void Explode() { }
 }

@@ -6,17 +6,15 @@ using System.Collections.Generic;
 
 public static class FacebookAndroid
 {
-	public static string AppId;
-	public static bool LoggedIn;
 	public static List<string> Posts = new List<string>();
 
-	public static void init(string appId) { AppId = appId; }
+	public static void init(string appId) { }
 
-	public static void logout() { LoggedIn = false; }
+	public static void logout() { }
 
 	public static void showLoginDialog(string[] permissions)
 	{
-		NativeAnswers.Later(() => { LoggedIn = true; if (FacebookAndroidManager.authDidSucceedEvent != null) FacebookAndroidManager.authDidSucceedEvent(); });
+		NativeAnswers.Later(() => { if (FacebookAndroidManager.authDidSucceedEvent != null) FacebookAndroidManager.authDidSucceedEvent(); });
 	}
 
 	public static void showPostMessageDialog()

@@ -7,7 +7,6 @@ using UnityEngine;
 public class OpenFeintManager
 {
 	public static bool Initialized, LoggedIn;
-	public static string PlayerName = "Player";
 	/// <summary>Each submitted score as (leaderboard id, score).</summary>
 	public static List<KeyValuePair<int, int>> Scores = new List<KeyValuePair<int, int>>();
 	public static List<int> Achievements = new List<int>();
@@ -23,7 +22,7 @@ public class OpenFeintManager
 
 	public bool IsUserLoggedIn() { return LoggedIn; }
 
-	public string GetPlayerName() { return LoggedIn ? PlayerName : string.Empty; }
+	public string GetPlayerName() { return LoggedIn ? "Player" : string.Empty; }
 
 	/// <summary>No one uses the dashboard here: it closes again.</summary>
 	public void OpenDashboard()

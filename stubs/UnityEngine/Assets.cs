@@ -7,7 +7,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -18,27 +17,22 @@ namespace UnityEngine
         public int height { get; set; }
     }
 
-    public enum TextureFormat { ARGB32, RGB24, RGBA32, Alpha8 }
+    public enum TextureFormat { ARGB32, RGB24 }
 
     public class Texture2D : Texture
     {
         Color[] pixels;
-        public TextureFormat format { get; private set; }
+        TextureFormat format;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
             this.format = format;
-            Resize(width, height);
+            this.width = Math.Max(0, width); this.height = Math.Max(0, height);
+            pixels = new Color[this.width * this.height];
         }
 
         public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-        public Color GetPixel(int x, int y)
-        {
-            if (pixels.Length == 0) return new Color(0, 0, 0, 0);
-            x = Math.Clamp(x, 0, width - 1); y = Math.Clamp(y, 0, height - 1);
-            return pixels[y * width + x];
-        }
         public void SetPixel(int x, int y, Color c)
         {
             if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c;
@@ -49,12 +43,6 @@ namespace UnityEngine
             Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
         }
         public void Apply() { }
-        public bool Resize(int width, int height)
-        {
-            this.width = Math.Max(0, width); this.height = Math.Max(0, height);
-            pixels = new Color[this.width * this.height];
-            return true;
-        }
         // No renderer: the "screen" read back is black and opaque.
         public void ReadPixels(Rect source, int destX, int destY)
         {
@@ -108,31 +96,15 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public Color color { get; set; } = new Color(1, 1, 1, 1);
         public Texture mainTexture { get; set; }
-        public Shader shader { get; set; }
-        public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = new Vector2(1, 1);
 
         public Material() { }
-        public Material(Shader shader) { this.shader = shader; }
+        public Material(Shader shader) { }
         public Material(Material source)
         {
             if (source == null) throw new ArgumentNullException(nameof(source));
-            name = source.name; shader = source.shader; color = source.color; mainTexture = source.mainTexture;
-            mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale;
-            foreach (var kv in source.colors) colors[kv.Key] = kv.Value;
-        }
-
-        public void SetColor(string propertyName, Color value)
-        {
-            if (propertyName == "_Color") color = value; else colors[propertyName] = value;
-        }
-        public Color GetColor(string propertyName)
-        {
-            if (propertyName == "_Color") return color;
-            return colors.TryGetValue(propertyName, out var c) ? c : new Color(0, 0, 0, 0);
+            name = source.name; color = source.color; mainTexture = source.mainTexture;
         }
     }
 
@@ -141,7 +113,6 @@ namespace UnityEngine
         Vector3[] _vertices = new Vector3[0], _normals = new Vector3[0];
         Vector2[] _uv = new Vector2[0];
         int[] _triangles = new int[0];
-        Color[] _colors = new Color[0];
         BoneWeight[] _boneWeights = new BoneWeight[0];
         Matrix4x4[] _bindposes = new Matrix4x4[0];
 
@@ -151,17 +122,14 @@ namespace UnityEngine
         public Vector3[] normals { get { return Copy(_normals); } set { _normals = Copy(value); } }
         public Vector2[] uv { get { return Copy(_uv); } set { _uv = Copy(value); } }
         public int[] triangles { get { return Copy(_triangles); } set { _triangles = Copy(value); } }
-        public Color[] colors { get { return Copy(_colors); } set { _colors = Copy(value); } }
         public BoneWeight[] boneWeights { get { return Copy(_boneWeights); } set { _boneWeights = Copy(value); } }
         public Matrix4x4[] bindposes { get { return Copy(_bindposes); } set { _bindposes = Copy(value); } }
 
         public void Clear()
         {
             _vertices = new Vector3[0]; _normals = new Vector3[0]; _uv = new Vector2[0]; _triangles = new int[0];
-            _colors = new Color[0]; _boneWeights = new BoneWeight[0]; _bindposes = new Matrix4x4[0];
+            _boneWeights = new BoneWeight[0]; _bindposes = new Matrix4x4[0];
         }
-        public void RecalculateNormals() { }
-        public void RecalculateBounds() { }
     }
 
     public class AudioClip : Object
@@ -172,7 +140,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; set; } = "";
-        public byte[] bytes { get; set; } = new byte[0];
     }
 
     public static class PlayerPrefs
@@ -273,10 +240,6 @@ namespace UnityEngine
         {
             lock (gate) { EnsureLoaded(); values.Clear(); Write(); }
         }
-        public static void Save()
-        {
-            lock (gate) { EnsureLoaded(); Write(); }
-        }
     }
 
     public static class Resources
@@ -284,37 +247,21 @@ namespace UnityEngine
         static readonly string[] TextExtensions = { ".txt", ".xml", ".bytes" };
         static readonly string[] ImageExtensions = { ".png" };
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
         public static Object Load(string path, Type type)
         {
             if (path == null) return null;
             string leaf = path.Replace('\\', '/').TrimEnd('/').Split('/').Last();
-            bool wantsTexture = type == typeof(Texture2D) || type == typeof(Texture);
-            bool anyType = type == null || type == typeof(Object);
-            string file = Find(path, wantsTexture ? ImageExtensions : type == typeof(TextAsset) || anyType ? TextExtensions : null);
-            if (file == null)
-            {
-                if (wantsTexture) return new Texture2D(2, 2) { name = leaf };
-                if (type == typeof(AudioClip)) return new AudioClip { name = leaf };
-                if (type == typeof(Material)) return new Material { name = leaf };
-                return null;
-            }
-            string ext = Path.GetExtension(file).ToLowerInvariant();
-            if (type == typeof(TextAsset) || (anyType && TextExtensions.Contains(ext)))
-            {
-                byte[] data = File.ReadAllBytes(file);
-                return new TextAsset { name = leaf, bytes = data, text = new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF') };
-            }
-            if (wantsTexture || (anyType && ImageExtensions.Contains(ext)))
+            if (type == typeof(AudioClip)) return new AudioClip { name = leaf };
+            bool wantsTexture = type == typeof(Texture2D);
+            string file = Find(path, wantsTexture ? ImageExtensions : TextExtensions);
+            if (wantsTexture)
             {
                 var tex = new Texture2D(2, 2) { name = leaf };
-                tex.LoadImage(File.ReadAllBytes(file));
+                if (file != null) tex.LoadImage(File.ReadAllBytes(file));
                 return tex;
             }
-            if (type == typeof(AudioClip)) return new AudioClip { name = leaf };
-            if (type == typeof(Material)) return new Material { name = leaf };
-            return null;
+            if (file == null || type != typeof(TextAsset)) return null;
+            return new TextAsset { name = leaf, text = new UTF8Encoding(false).GetString(File.ReadAllBytes(file)).TrimStart('\uFEFF') };
         }
 
         // Finds Resources/<path>.<any extension>, folder and file names matched ignoring case; prefers the given extensions.
@@ -335,9 +282,8 @@ namespace UnityEngine
                 .Where(f => string.Equals(Path.GetFileNameWithoutExtension(f), leaf, StringComparison.OrdinalIgnoreCase)
                             && !f.EndsWith(".meta", StringComparison.OrdinalIgnoreCase))
                 .OrderBy(f => Path.GetFileNameWithoutExtension(f) == leaf ? 0 : 1).ThenBy(f => f, StringComparer.Ordinal).ToList();
-            if (preferred != null)
-                foreach (var f in files)
-                    if (preferred.Contains(Path.GetExtension(f).ToLowerInvariant())) return f;
+            foreach (var f in files)
+                if (preferred.Contains(Path.GetExtension(f).ToLowerInvariant())) return f;
             return files.FirstOrDefault();
         }
     }
@@ -355,16 +301,11 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write("", message); }
-        public static void Log(object message, Object context) { Write("", message); }
         public static void LogWarning(object message) { Write("Warning: ", message); }
-        public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
-        public static void LogError(object message, Object context) { Write("Error: ", message); }
         /// <summary>For the host, as no scene view shows them: the lines drawn since the reset (start, end).</summary>
         public static readonly List<KeyValuePair<Vector3, Vector3>> Lines = new List<KeyValuePair<Vector3, Vector3>>();
-        public static void DrawLine(Vector3 start, Vector3 end) { Lines.Add(new KeyValuePair<Vector3, Vector3>(start, end)); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { DrawLine(start, end); }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { Lines.Add(new KeyValuePair<Vector3, Vector3>(start, end)); }
     }
 
     public class WWWForm
@@ -372,7 +313,6 @@ namespace UnityEngine
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName ?? "", value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
 
         public byte[] data
         {
@@ -383,32 +323,24 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-        readonly CancellationTokenSource cancel = new CancellationTokenSource();
         volatile bool done;
         byte[] body = new byte[0];
-        string err;
 
-        public string url { get; private set; }
         public bool isDone { get { return done; } }
-        public string error { get { return done ? err : null; } }
-        public byte[] bytes { get { return done ? body : new byte[0]; } }
         public string text { get { return done ? new UTF8Encoding(false).GetString(body) : ""; } }
-        public float progress { get { return done ? 1f : 0f; } }
-
-        public WWW(string url) : this(url, (WWWForm)null) { }
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             byte[] postData = form == null ? null : form.data;
             // Task.Run: the request runs on the thread pool, never on the caller's SynchronizationContext.
-            Task.Run(() => Run(url, postData, cancel.Token));
+            Task.Run(() => Run(url, postData));
         }
 
-        async Task Run(string requestUrl, byte[] postData, CancellationToken token)
+        // A failed request leaves the text empty (or the server's answer to an unsuccessful status).
+        async Task Run(string requestUrl, byte[] postData)
         {
             try
             {
@@ -418,19 +350,11 @@ namespace UnityEngine
                     request.Content = new ByteArrayContent(postData);
                     request.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
                 }
-                using var response = await client.SendAsync(request, token).ConfigureAwait(false);
-                body = await response.Content.ReadAsByteArrayAsync(token).ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode) err = (int)response.StatusCode + " " + response.ReasonPhrase;
+                using var response = await client.SendAsync(request).ConfigureAwait(false);
+                body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
             }
-            catch (OperationCanceledException) when (token.IsCancellationRequested) { err = "Aborted"; }
-            catch (OperationCanceledException) { err = "Request timed out"; }
-            catch (Exception e) { err = e.Message; }
+            catch (Exception) { }
             finally { done = true; }
-        }
-
-        public void Dispose()
-        {
-            if (!done) cancel.Cancel();
         }
     }
 }

@@ -23,11 +23,8 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public static Object Instantiate(Object original) { return World.Instantiate(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return World.Instantiate(original, position, rotation); }
-		public static void Destroy(Object obj) { World.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { World.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { World.DestroyNow(obj); }
+		public static Object Instantiate(Object original) { return World.Instantiate(original); }
+		public static void Destroy(Object obj) { World.Destroy(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target is Component ? ((Component)target).gameObject : target as GameObject;
@@ -67,27 +64,18 @@ namespace UnityEngine
 		internal Transform t;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, new Type[0]) { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			World.objects.Add(this);
 			t = (Transform)World.Attach(this, typeof(Transform));
-			foreach (Type c in components) AddComponent(c);
 		}
 
 		public string tag = "Untagged";
-		public int layer;
-		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return t; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
 		public bool active
 		{
@@ -104,14 +92,11 @@ namespace UnityEngine
 			active = state;
 			foreach (Transform child in t.children.ToArray()) child.gameObject.SetActiveRecursively(state);
 		}
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 		public T[] GetComponents<T>() where T : Component { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
-		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type).FirstOrDefault(c => c.gameObject.active); }
-		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
 		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
@@ -146,8 +131,6 @@ namespace UnityEngine
 			return World.Scene().FirstOrDefault(go => go.active && go.name == name);
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return World.Scene().Where(go => go.active && go.tag == tag).ToArray(); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 	}
 
 	public class Component : Object
@@ -162,22 +145,12 @@ namespace UnityEngine
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
-		public Light light { get { return go.light; } }
-		public Camera camera { get { return go.camera; } }
-		public AudioSource audio { get { return go.audio; } }
-		public Animation animation { get { return go.animation; } }
-		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
-		public bool CompareTag(string tag) { return go.tag == tag; }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
+		public Light light { get { return go.GetComponent<Light>(); } }
+		public AudioSource audio { get { return go.GetComponent<AudioSource>(); } }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
-		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
-		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
-		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>() where T : Component { return (T)go.GetComponentsInChildren(typeof(T)).FirstOrDefault(c => c.gameObject.active); }
 		public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return go.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
 		internal virtual bool IsEnabled { get { return true; } }
 		internal virtual void Awoken() { }
 	}
@@ -193,15 +166,9 @@ namespace UnityEngine
 		internal override bool IsEnabled { get { return on; } }
 	}
 
-	public class MonoBehaviour : Behaviour
-	{
-		public bool useGUILayout = true;
-		public void print(object message) { Debug.Log(message); }
-	}
+	public class MonoBehaviour : Behaviour { }
 
-	public enum Space { World, Self }
-
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentT;
 		internal List<Transform> children = new List<Transform>();
@@ -221,30 +188,14 @@ namespace UnityEngine
 				position = p; rotation = r;
 			}
 		}
-		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public Transform Find(string name)
-		{
-			Transform cur = this;
-			foreach (string part in name.Split('/'))
-			{
-				cur = cur.children.FirstOrDefault(c => c.name == part);
-				if (cur == null) return null;
-			}
-			return cur;
-		}
-		public Transform FindChild(string name) { return Find(name); }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
-		public bool IsChildOf(Transform p) { for (Transform c = this; c != null; c = c.parentT) if (c == p) return true; return false; }
 
 		public Vector3 TransformPoint(Vector3 position)
 		{
 			Vector3 p = localPosition + localRotation * Vector3.Scale(localScale, position);
 			return parentT == null ? p : parentT.TransformPoint(p);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 position)
 		{
 			Vector3 p = parentT == null ? position : parentT.InverseTransformPoint(position);
@@ -252,8 +203,6 @@ namespace UnityEngine
 			return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
 		}
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
 		public Vector3 position
 		{
@@ -266,29 +215,15 @@ namespace UnityEngine
 			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
 		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? rotation * translation : translation; }
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z); }
+		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 d = worldPosition - position;
-			if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, worldUp);
+			if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d);
 		}
-		public void LookAt(Transform target) { LookAt(target.position); }
 	}
 
 	/// <summary>The runtime: the objects of the loaded level, messages, frames and level loading.</summary>
@@ -296,7 +231,7 @@ namespace UnityEngine
 	{
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static int deferAwake;
-		internal static List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+		internal static List<Object> pendingDestroy = new List<Object>();
 		internal static string pendingLevel;
 		static Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
@@ -376,10 +311,9 @@ namespace UnityEngine
 			foreach (Component c in Live().ToArray()) if (c.enabledNow && !c.destroyed) Send(c, message, args);
 		}
 
-		internal static void Destroy(Object obj, float t)
+		internal static void Destroy(Object obj)
 		{
-			if (obj == null) return;
-			pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+			if (obj != null) pendingDestroy.Add(obj);
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -407,15 +341,13 @@ namespace UnityEngine
 
 		internal static void EndOfFrame()
 		{
-			foreach (KeyValuePair<Object, float> p in pendingDestroy.ToArray())
-				if (p.Value <= Time.time) { pendingDestroy.Remove(p); DestroyNow(p.Key); }
+			foreach (Object o in pendingDestroy.ToArray()) { pendingDestroy.Remove(o); DestroyNow(o); }
 			if (pendingLevel == null) return;
 			string level = pendingLevel;
 			pendingLevel = null;
 			foreach (GameObject go in Scene())
 				if (!Kept(go) && go.t.parentT == null) DestroyNow(go);
 			Application.loadedLevelName = level;
-			Time.levelLoadTime = Time.time;
 			Host.Build(Host.levels.ContainsKey(level) ? Host.levels[level] : null);
 		}
 
@@ -425,7 +357,7 @@ namespace UnityEngine
 			return false;
 		}
 
-		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Instantiate(Object original)
 		{
 			if (original == null) throw new ArgumentException("The thing you want to instantiate is null.");
 			GameObject source = original is Component ? ((Component)original).gameObject : original as GameObject;
@@ -442,8 +374,6 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> p in map.ToArray())
 				if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map, p.Key.GetType().Assembly == typeof(Object).Assembly);
 			clone.name = source.name + "(Clone)";
-			if (position.HasValue) clone.t.position = position.Value;
-			if (rotation.HasValue) clone.t.rotation = rotation.Value;
 			WakeAll(created);
 			return map[original];
 		}
@@ -452,7 +382,7 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name);
 			created.Add(go);
-			go.tag = src.tag; go.layer = src.layer; go.isActive = src.isActive;
+			go.tag = src.tag; go.isActive = src.isActive;
 			go.t.localPosition = src.t.localPosition; go.t.localRotation = src.t.localRotation; go.t.localScale = src.t.localScale;
 			if (parent != null) { go.t.parentT = parent; parent.children.Add(go.t); }
 			map[src] = go; map[src.t] = go.t;
@@ -503,15 +433,12 @@ namespace UnityEngine
 
 		internal static void RunFrame(float dt)
 		{
-			Time.frameCount++;
 			Time.realtimeSinceStartup += dt;
-			Time.unscaledDelta = dt;
 			foreach (Component c in Live().ToArray())
 				if (!c.started && c.enabledNow && !c.destroyed) { c.started = true; Send(c, "Start"); }
 			float scaled = dt * Time.timeScale;
 			float end = Time.time + scaled;
 			Time.deltaTime = Time.fixedDeltaTime;
-			Time.inFixed = true;
 			while (Time.timeScale > 0f && Time.fixedTime + Time.fixedDeltaTime <= end + 1e-5f)
 			{
 				Time.fixedTime += Time.fixedDeltaTime;
@@ -519,7 +446,6 @@ namespace UnityEngine
 				Broadcast("FixedUpdate");
 				foreach (Component c in Live().ToArray()) if (c is Rigidbody) ((Rigidbody)c).Step(Time.fixedDeltaTime);
 			}
-			Time.inFixed = false;
 			Time.time = end;
 			Time.deltaTime = scaled;
 			Broadcast("Update");
@@ -535,7 +461,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public bool castShadows, receiveShadows;
 		public Material sharedMaterial;
 		bool ownMaterial;
 		public Material material
@@ -547,9 +472,6 @@ namespace UnityEngine
 			}
 			set { sharedMaterial = value; ownMaterial = true; }
 		}
-		public Material[] materials { get { return new Material[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
-		public Material[] sharedMaterials { get { return new Material[] { sharedMaterial }; } set { sharedMaterial = value.Length > 0 ? value[0] : null; } }
-		public bool isVisible { get { return enabled; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
@@ -559,13 +481,7 @@ namespace UnityEngine
 	}
 	public class LineRenderer : Renderer
 	{
-		public float startWidth, endWidth;
-		public Color startColor, endColor;
-		public Vector3[] positions = new Vector3[0];
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-		public void SetVertexCount(int count) { Array.Resize(ref positions, count); }
-		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+		public void SetWidth(float start, float end) { }
 	}
 	public class MeshFilter : Component
 	{
@@ -574,47 +490,31 @@ namespace UnityEngine
 	}
 	public class ParticleEmitter : Component
 	{
-		public bool enabled = true, emit = true;
-		public float minEmission, maxEmission, minSize, maxSize, minEnergy, maxEnergy;
-		public int particleCount;
-		public void Emit() { particleCount++; }
-		public void Emit(int count) { particleCount += count; }
-		public void ClearParticles() { particleCount = 0; }
+		public bool emit = true;
+		public float maxEmission;
 	}
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;
-		public float intensity = 1f, range = 10f;
 	}
 	public class Animation : Behaviour
 	{
-		public float clipLength = 1f;
+		const float clipLength = 1f;
 		string playing;
 		float started;
-		public bool Play() { return Play("default"); }
 		public bool Play(string animation) { playing = animation; started = Time.time; return true; }
 		public bool IsPlaying(string name) { return playing == name && Time.time - started < clipLength; }
-		public bool isPlaying { get { return playing != null && IsPlaying(playing); } }
-		public void Stop() { playing = null; }
-	}
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
 	}
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, pan, minDistance = 1f, maxDistance = 500f, panLevel = 1f;
+		public float volume = 1f, pitch = 1f, pan, minDistance = 1f, maxDistance = 500f;
 		public int priority = 128;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, playOnAwake = true;
 		bool playing;
 		float startedAt;
 		public void Play() { playing = clip != null; startedAt = Time.realtimeSinceStartup; }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public float time { get { return isPlaying ? (Time.realtimeSinceStartup - startedAt) * Math.Abs(pitch) : 0f; } }
 		public bool isPlaying
 		{
@@ -625,10 +525,8 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 100f, depth;
-		public bool orthographic;
-		public Color backgroundColor = Color.black;
-		public static Camera main
+		public float fieldOfView = 60f;
+		public static Camera mainCamera
 		{
 			get
 			{
@@ -636,61 +534,30 @@ namespace UnityEngine
 				return all.FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
 			}
 		}
-		public static Camera mainCamera { get { return main; } }
-		public float aspect { get { return Screen.height == 0 ? 1f : (float)Screen.width / Screen.height; } }
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 p = transform.InverseTransformPoint(position);
-			float h = orthographic ? orthographicSize : p.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			return new Vector3((p.x / (h * aspect) + 1f) * 0.5f * Screen.width, (p.y / h + 1f) * 0.5f * Screen.height, p.z);
-		}
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			float h = orthographic ? orthographicSize : position.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			return transform.TransformPoint(new Vector3((position.x / Screen.width * 2f - 1f) * h * aspect, (position.y / Screen.height * 2f - 1f) * h, position.z));
-		}
 	}
 
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum CollisionDetectionMode { Discrete, ContinuousDynamic }
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
-		public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; } }
+		public bool isTrigger;
 	}
-	public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
-	public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
-	public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1; }
-	public class MeshCollider : Collider { public Mesh sharedMesh; }
+	public class BoxCollider : Collider { }
+	public class SphereCollider : Collider { }
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool isKinematic, useGravity = true, freezeRotation, detectCollisions = true;
+		public bool isKinematic, useGravity = true;
 		public CollisionDetectionMode collisionDetectionMode;
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			if (isKinematic) return;
-			float dt = Time.fixedDeltaTime;
-			velocity += mode == ForceMode.Force ? force * (dt / mass) : mode == ForceMode.Acceleration ? force * dt : mode == ForceMode.Impulse ? force / mass : force;
-		}
-		public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque * (Time.fixedDeltaTime / mass); }
-		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
+		/// <summary>A force of the default mode on the default mass (1).</summary>
+		public void AddForce(Vector3 force) { if (!isKinematic) velocity += force * Time.fixedDeltaTime; }
 
 		internal void Step(float dt)
 		{
 			if (isKinematic) return;
 			if (useGravity) velocity += Physics.gravity * dt;
-			velocity *= Mathf.Clamp01(1f - drag * dt);
 			transform.position += velocity * dt;
-			if (!freezeRotation && angularVelocity.sqrMagnitude > 0f)
+			if (angularVelocity.sqrMagnitude > 0f)
 				transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity.normalized) * transform.rotation;
 		}
 	}
@@ -698,7 +565,7 @@ namespace UnityEngine
 	public class Joint : Component
 	{
 		public Rigidbody connectedBody;
-		public Vector3 axis = Vector3.right, anchor;
+		public Vector3 axis = Vector3.right;
 		public float breakForce = float.PositiveInfinity, breakTorque = float.PositiveInfinity;
 	}
 	public class CharacterJoint : Joint
@@ -707,72 +574,53 @@ namespace UnityEngine
 		public SoftJointLimit lowTwistLimit, highTwistLimit, swing1Limit, swing2Limit;
 	}
 	public class FixedJoint : Joint { }
-	public class HingeJoint : Joint { }
 
 	public struct ContactPoint
 	{
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
-		public Collider thisCollider { get; set; }
-		public Collider otherCollider { get; set; }
 	}
 	public class Collision
 	{
 		public Collider collider { get; set; }
 		public ContactPoint[] contacts { get; set; }
 		public Vector3 impactForceSum { get; set; }
-		public Vector3 relativeVelocity { get; set; }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		internal static List<KeyValuePair<Collider, Collider>> ignored = new List<KeyValuePair<Collider, Collider>>();
-		public static void IgnoreCollision(Collider collider1, Collider collider2) { IgnoreCollision(collider1, collider2, true); }
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
+		public static void IgnoreCollision(Collider collider1, Collider collider2)
 		{
 			ignored.RemoveAll(p => (p.Key == collider1 && p.Value == collider2) || (p.Key == collider2 && p.Value == collider1));
-			if (ignore) ignored.Add(new KeyValuePair<Collider, Collider>(collider1, collider2));
+			ignored.Add(new KeyValuePair<Collider, Collider>(collider1, collider2));
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
 	}
 
 	public static class Time
 	{
-		internal static bool inFixed;
-		internal static float unscaledDelta;
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float fixedTime { get; internal set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
 		public static float realtimeSinceStartup { get; internal set; }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		internal static float levelLoadTime;
-		public static int frameCount { get; internal set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WiiPlayer, WindowsEditor, IPhonePlayer, XBOX360, PS3, Android }
+	public enum RuntimePlatform { WindowsPlayer, OSXWebPlayer, WindowsWebPlayer, IPhonePlayer, Android }
 	public static class Application
 	{
 		internal static string data, persistent;
 		public static RuntimePlatform platform { get; internal set; }
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static string dataPath { get { return Folder(data); } }
 		public static string persistentDataPath { get { return Folder(persistent); } }
 		static string Folder(string path) { System.IO.Directory.CreateDirectory(path); return path; }
 		public static string srcValue { get; internal set; }
-		public static string absoluteURL { get { return srcValue; } }
 		public static string loadedLevelName { get; internal set; }
-		public static int targetFrameRate = -1;
 		public static void LoadLevel(string name) { World.pendingLevel = name; Debug.Log("LoadLevel(\"" + name + "\")"); }
 		public static float GetStreamProgressForLevel(string levelName) { return 1f; }
-		public static bool CanStreamedLevelBeLoaded(string levelName) { return true; }
 		public static void OpenURL(string url) { Host.OpenedUrls.Add(url); Debug.Log("OpenURL(\"" + url + "\")"); }
 		public static void Quit() { Host.QuitCalled = true; Debug.Log("Quit()"); }
 	}
@@ -782,13 +630,11 @@ namespace UnityEngine
 		public static int width { get; internal set; }
 		public static int height { get; internal set; }
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
-		public static int sleepTimeout;
 	}
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+	public enum ScreenOrientation { LandscapeLeft, LandscapeRight }
+	public enum DeviceOrientation { Unknown, Portrait, LandscapeLeft, LandscapeRight }
 
-	public enum iPhoneGeneration { Unknown, iPhone, iPhone3G, iPhone3GS, iPodTouch1Gen, iPodTouch2Gen, iPodTouch3Gen, iPad1Gen, iPhone4, iPodTouch4Gen }
+	public enum iPhoneGeneration { Unknown }
 	public enum iPhoneNetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaWiFiNetwork }
 	public static class iPhoneSettings
 	{
@@ -802,7 +648,7 @@ namespace UnityEngine
 	}
 	public static class iPhoneKeyboard
 	{
-		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft, autorotateToLandscapeRight;
+		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight;
 	}
 
 	public enum KeyCode
@@ -820,43 +666,28 @@ namespace UnityEngine
 		public static Vector3 acceleration { get; internal set; }
 		public static Vector3 mousePosition { get; internal set; }
 		public static DeviceOrientation deviceOrientation { get; internal set; }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !keysBefore.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && keysBefore.Contains(key); }
 		public static float GetAxisRaw(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
-		public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown && !mouseBefore; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && !mouseDown && mouseBefore; }
-		public static bool anyKeyDown { get { return keys.Except(keysBefore).Any() || GetMouseButtonDown(0); } }
 		internal static void EndFrame() { keysBefore = keys; keys = new HashSet<KeyCode>(); mouseBefore = mouseDown; }
 	}
 
-	public class GUIStyle
-	{
-		public int fontSize;
-		public bool wordWrap;
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { if (other != null) { fontSize = other.fontSize; wordWrap = other.wordWrap; } }
-	}
-	public class GUISkin : ScriptableObject
-	{
-		public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle(), textField = new GUIStyle(), textArea = new GUIStyle();
-	}
-	public class GUILayoutOption { internal float value; }
+	public class GUIStyle { }
+	public class GUISkin : ScriptableObject { }
+	public class GUILayoutOption { }
 
 	public static class GUI
 	{
 		static int field;
 		public static GUISkin skin = new GUISkin();
-		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
+		public static Color color = Color.white;
 		public static int depth;
-		public static bool enabled = true;
 		internal static void BeginFrame() { field = 0; Host.Shown.Clear(); }
 		internal static void EndFrame() { Host.clicks.Clear(); Host.typed.Clear(); Host.clickAt = null; }
 		internal static void Show(string text) { if (text != null) Host.Shown.Add(text); }
-		internal static bool Clicked(string text) { Show(text); return enabled && Host.clicks.Contains(text); }
-		static bool Clicked(Rect position, string text) { return Clicked(text) || enabled && Host.clickAt.HasValue && position.Contains(Host.clickAt.Value); }
+		internal static bool Clicked(string text) { Show(text); return Host.clicks.Contains(text); }
+		static bool Clicked(Rect position, string text) { return Clicked(text) || Host.clickAt.HasValue && position.Contains(Host.clickAt.Value); }
 		internal static string Field(string text)
 		{
 			string typed;
@@ -866,28 +697,18 @@ namespace UnityEngine
 		}
 		public static void Label(Rect position, string text) { Show(text); }
 		public static void Label(Rect position, string text, GUIStyle style) { Show(text); }
-		public static void Label(Rect position, Texture image) { }
 		public static void Box(Rect position, string text) { Show(text); }
-		public static void Box(Rect position, string text, GUIStyle style) { Show(text); }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static bool Button(Rect position, string text) { return Clicked(position, text); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(position, text); }
 		public static string TextField(Rect position, string text) { return Field(text); }
 		public static string TextField(Rect position, string text, int maxLength) { string s = Field(text); return s.Length > maxLength ? s.Substring(0, maxLength) : s; }
-		public static string TextArea(Rect position, string text) { return Field(text); }
 	}
 	public static class GUILayout
 	{
 		public static void Label(string text, params GUILayoutOption[] options) { GUI.Show(text); }
 		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Clicked(text); }
 		public static string TextArea(string text, params GUILayoutOption[] options) { return GUI.Field(text); }
-		public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Field(text); }
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption { value = width }; }
-		public static GUILayoutOption Height(float height) { return new GUILayoutOption { value = height }; }
-		public static void BeginVertical(params GUILayoutOption[] options) { }
-		public static void EndVertical() { }
-		public static void BeginHorizontal(params GUILayoutOption[] options) { }
-		public static void EndHorizontal() { }
-		public static void Space(float pixels) { }
+		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
+		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
 	}
 }

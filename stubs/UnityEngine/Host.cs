@@ -18,8 +18,6 @@ namespace UnityEngine
 		public static List<string> Shown = new List<string>();
 		public static List<string> OpenedUrls = new List<string>();
 		public static bool QuitCalled;
-		/// <summary>When set, an exception thrown by a script's message is rethrown to the host instead of only logged.</summary>
-		public static bool Strict = true;
 
 		/// <summary>A fresh engine: no objects, no levels, time 0, default settings, data folders under root.</summary>
 		public static void Reset(string root)
@@ -33,8 +31,7 @@ namespace UnityEngine
 			clickAt = null;
 			QuitCalled = false;
 			Physics.ignored.Clear();
-			Time.time = Time.fixedTime = Time.deltaTime = Time.realtimeSinceStartup = Time.levelLoadTime = 0f;
-			Time.frameCount = 0;
+			Time.time = Time.fixedTime = Time.deltaTime = Time.realtimeSinceStartup = 0f;
 			Time.timeScale = 1f;
 			Time.fixedDeltaTime = 0.02f;
 			Input.keys.Clear(); Input.keysBefore.Clear(); Input.axes.Clear();
@@ -92,13 +89,10 @@ namespace UnityEngine
 		public static void SetPlatform(RuntimePlatform platform) { Application.platform = platform; }
 		public static void SetReachability(iPhoneNetworkReachability reachability) { iPhoneSettings.internetReachability = reachability; }
 		public static void SetSrcValue(string url) { Application.srcValue = url; }
-		public static void SetDataPath(string path) { Application.data = path; }
-		public static void SetPersistentDataPath(string path) { Application.persistent = path; }
 
 		/// <summary>A key pressed for the next frame.</summary>
 		public static void PressKey(KeyCode key) { Input.keys.Add(key); }
 		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
-		public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
 		public static void SetOrientation(DeviceOrientation orientation) { Input.deviceOrientation = orientation; }
 		/// <summary>The pointer (mouse or a finger) at a screen position, down or up, from the next frame on.</summary>
 		public static void SetPointer(Vector2 position, bool down) { Input.mousePosition = position; Input.mouseDown = down; }
@@ -113,7 +107,7 @@ namespace UnityEngine
 		public static void Collide(GameObject target, Collider other, Vector3 point, Vector3 normal, Vector3 impactForceSum, bool stay = false)
 		{
 			Collision c = new Collision { collider = other, impactForceSum = impactForceSum,
-				contacts = new[] { new ContactPoint { point = point, normal = normal, otherCollider = other, thisCollider = target.collider } } };
+				contacts = new[] { new ContactPoint { point = point, normal = normal } } };
 			Deliver(target, stay ? "OnCollisionStay" : "OnCollisionEnter", c);
 		}
 		public static void Trigger(GameObject target, Collider other, bool stay = false) { Deliver(target, stay ? "OnTriggerStay" : "OnTriggerEnter", other); }
@@ -132,7 +126,7 @@ namespace UnityEngine
 		internal static void Fail(Exception e)
 		{
 			Debug.LogError(e.ToString());
-			if (Strict) ExceptionDispatchInfo.Capture(e).Throw();
+			ExceptionDispatchInfo.Capture(e).Throw();
 		}
 	}
 }
