@@ -41,12 +41,13 @@ public class GUI3DText : GUI3DObject
 		List<Vector3> vertices = new List<Vector3>();
 		List<Vector2> uv = new List<Vector2>();
 		string[] lines = text.Split('\n');
+		float[] widths = new float[lines.Length];
 		float widest = 0f;
-		foreach (string line in lines)
-			widest = Mathf.Max(widest, Line(line, 0f, 0f, 0f, null, null));
+		for (int i = 0; i < lines.Length; i++)
+			widest = Mathf.Max(widest, widths[i] = Line(lines[i], 0f, 0f, 0f, null, null));
 		for (int i = 0; i < lines.Length; i++)
 		{
-			float width = Line(lines[i], 0f, 0f, 0f, null, null);
+			float width = widths[i];
 			float x = Justify == GUI3DTextJustify.JustifyRight ? -width : Justify == GUI3DTextJustify.JustifyCenter ? -width / 2f : 0f;
 			float gap = Justify == GUI3DTextJustify.JustifyExpand && lines[i].Length > 1 ? (widest - width) / (lines[i].Length - 1) : 0f;
 			Line(lines[i], x, gap, i * font.Common.LineHeight, vertices, uv);
