@@ -26,7 +26,7 @@ public class ARMLicenseListener : MonoBehaviour {
 		
 		if (Application.platform == RuntimePlatform.Android) {
 			authorizing = true;
-			// The result is reported later through Response, which any code can trigger.
+			// The licence checker reports its result later through Response.
 			retVal = LicenseManager.Authorize(gameAppID);
 		}
 		else {
@@ -65,10 +65,12 @@ public class ARMLicenseListener : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Any code continues loading; the error dialog is never shown from here.
+	/// Only the licensed code (0) continues loading; any other code shows the error dialog.
 	/// </summary>
 	public void Response(string code) {
-		loadMainMenuScene = true;
+		resCode = int.Parse(code);
+		loadMainMenuScene = resCode == 0;
+		showError = resCode != 0;
 		authorizing = false;
 	}
 

@@ -29,6 +29,8 @@ public class EscapeButton : MonoBehaviour
                     break;
 
                 case "SelectAvatar_Android":
+                    SceneParamsManager paramMgr = FindObjectOfType(typeof(SceneParamsManager)) as SceneParamsManager;
+                    if (paramMgr != null) paramMgr.Purge();
                     Application.LoadLevel("SelectLevel");
                     break;
 

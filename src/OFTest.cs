@@ -32,5 +32,8 @@ public class OFTest : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
+		isAvailable = SolnoLio.IsSocialNetworkServiceAvailable();
+		userName = SolnoLio.GetPlayerName();
+		isLoggedIn = SolnoLio.IsOnline();
 	}
 }

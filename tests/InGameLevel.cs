@@ -145,6 +145,7 @@ public class InGameLevel
 		{
 			b.AddComponent<BoxCollider>();
 			b.AddComponent<MeshRenderer>().tag = "Material1";
+			if (n == "Floor") new GameObject("Ground") { tag = "Floor" }.AddComponent<BoxCollider>().transform.parent = b.transform;
 			if (n != "obstacle") return;
 			GameObject s = new GameObject("Stake") { tag = "Stake" };
 			s.transform.parent = b.transform;

@@ -15,6 +15,8 @@ public class MenuTests : GameTest
 	// A new app: the billing singleton has not asked the store yet.
 	public MenuTests() { typeof(SolnoLioInApp).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null); }
 
+	public override void Dispose() { SolnoLioTests.Restart(); base.Dispose(); }
+
 	GUI3DManager main;
 	GUI3DPanel popup;
 	DontShowItAgain dontShow;
@@ -148,13 +150,19 @@ public class MenuTests : GameTest
 	string BuyError { get { return buy.Error.GetComponentInChildren<GUI3DText>().Text; } }
 
 	[Fact]
-	public void OnAndroidTheRefusedLicenceKeepsTheGameAuthorizingElsewhereTheListenerGoesOnToCheckOpenFeint()
+	public void OnAndroidTheRefusedLicenceShowsTheErrorDialogWhoseOKQuitsElsewhereTheListenerGoesOnToCheckOpenFeint()
 	{
-		Action first = () => { Make<Startup>("Startup"); Make<ARMLicenseListener>("Licence"); };
+		Action first = () => { Make<Startup>("Startup"); Make<ARMLicenseListener>("ARMLicenseListener"); };
 		Host.Level("StartupScene", first);
 		Host.Load("StartupScene");
-		Host.Run(2f);
+		Host.Frame();
 		Assert.Contains("authorizing...", Host.Shown);
+		Host.Frame();
+		Assert.DoesNotContain("authorizing...", Host.Shown);
+		Assert.Contains("OK", Host.Shown);
+		Host.ClickButton("OK");
+		Host.Frame();
+		Assert.True(Host.QuitCalled);
 		Assert.Equal("StartupScene", Application.loadedLevelName);
 
 		Host.Reset(Root);
@@ -166,14 +174,11 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void TimeLockLoadsDemoExpiredFromItsMonthOnAndTheStartupSceneBefore()
+	public void TimeLockAsShippedLoadsDemoExpiredFromAugustOnAndTheStartupSceneBefore()
 	{
-		Host.Build(() => Make<TimeLock>("TimeLock").Month = DateTime.Now.Month);
+		Host.Build(() => Make<TimeLock>("TimeLock"));
 		Host.Frame();
-		Assert.Equal("DemoExpired", Application.loadedLevelName);
-		Host.Build(() => Make<TimeLock>("TimeLock").Month = DateTime.Now.Month + 1);
-		Host.Frame();
-		Assert.Equal("StartupScene", Application.loadedLevelName);
+		Assert.Equal(DateTime.Now.Month >= 8 ? "DemoExpired" : "StartupScene", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -396,7 +401,10 @@ public class MenuTests : GameTest
 		Host.Build(() => ads = Make<AdMobBanner>("Ads"));
 		IABAndroid.AnswerNextPurchase(IABAndroid.Answer.Succeeded);
 		Tap(buy);
-		Host.Frames(2);
+		Host.Frame();
+		Assert.Equal("Buying", options.Play.Text);
+		Assert.False(avatarGui.CheckEvents || buy.CheckEvents);
+		Host.Frame();
 		Assert.Equal("Play", options.Play.Text);
 		Assert.True(play.CheckEvents && !buy.CheckEvents);
 		Assert.True(SolnoLioInApp.Instance.IsInAppPurchased(Gandalfi));
@@ -433,6 +441,28 @@ public class MenuTests : GameTest
 		Host.PressKey(KeyCode.Escape);
 		Host.Frame();
 		Assert.True(Host.QuitCalled);
+
+		// Escape on the avatar select drops the tutorial flag and level pushed for it: How to play then starts its round.
+		InGameLevel round = InGameLevel.Register();
+		Host.Level("SelectLevel", () =>
+		{
+			Make<EscapeButton>("Escape");
+			Make<SceneLoader>("Loader").gameObject.AddComponent<CameraFade>();
+			GUI3DPanel p = Panel("GUI", out GUI3DManager _);
+			tutorial = Item<GUI3DCheckbox>(p, 400f, 400f);
+			easy = Item<EasyButton>(p, 400f, 300f);
+			howTo = Item<HowToPlayButton>(p, 100f, 100f);
+		});
+		Host.Load("SelectLevel");
+		Host.Frame();
+		Tap(easy);
+		Assert.True(Loads("SelectAvatar_Android"));
+		Host.PressKey(KeyCode.Escape);
+		Host.Frame();
+		Tap(howTo);
+		Assert.True(Loads("InGame"));
+		Assert.NotNull(round.Avatar);
+		InGameLevel.Quit();
 	}
 
 	[Fact]
@@ -448,6 +478,14 @@ public class MenuTests : GameTest
 		Texture2D reduced = shot.ReduceCapture("screen.png", 800, 480, "thumb.png", 100, 60);
 		Texture2D thumb = shot.LoadCapture("thumb.png", 1, 1);
 		Assert.Equal(new[] { 100, 60, 100, 60 }, new[] { reduced.width, reduced.height, thumb.width, thumb.height });
+
+		// A picture of 128 colours of our own, reduced to 32: each kept pixel comes back as it was.
+		Texture2D picture = new Texture2D(16, 8, TextureFormat.RGB24, false);
+		picture.SetPixels(Enumerable.Range(0, 128).Select(i => new Color(i % 16 * 16 / 255f, i / 16 * 32 / 255f, 200 / 255f, 1f)).ToArray());
+		File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "picture.png"), picture.EncodeToPNG());
+		shot.ReduceCapture("picture.png", 16, 8, "half.png", 8, 4);
+		Color[] half = shot.LoadCapture("half.png", 1, 1).GetPixels();
+		Assert.Equal(Enumerable.Range(0, 32).Select(i => new Color(i % 8 * 32 / 255f, i / 8 * 64 / 255f, 200 / 255f, 1f)), half);
 	}
 
 	[Fact]
@@ -488,6 +526,7 @@ public class MenuTests : GameTest
 	public void DebugReadoutsShowFpsDeviceAndShareDialogAndTheirButtonsDoWhatTheySay()
 	{
 		ReplayManager replay = null;
+		RoundTests.LogIn();
 		Host.Build(() =>
 		{
 			Make<FrameCounter>("FrameCounter");
@@ -499,7 +538,7 @@ public class MenuTests : GameTest
 		});
 		for (int i = 0; i < 4; i++)
 			Host.Frame(0.25f);
-		foreach (string text in new[] { "fps: 4 ft: 250 ms", "Model: Stand-in device", "Generation: Unknown", "Share Replay", "Description", "Upload", "Available: False" })
+		foreach (string text in new[] { "fps: 4 ft: 250 ms", "Model: Stand-in device", "Generation: Unknown", "Share Replay", "Description", "Upload", "Available: True", "User: Player", "Is Logged In: True" })
 			Assert.Contains(text, Host.Shown);
 		Host.Type("My fall");
 		Host.Frames(2);

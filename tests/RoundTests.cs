@@ -16,7 +16,7 @@ public class RoundTests : GameTest
 	static readonly string[] AchievementIds = typeof(AchievementsManager).GetFields().Where(f => f.Name.EndsWith("Id")).Select(f => (string)f.GetValue(new AchievementsManager())).ToArray();
 
 	// The scores and achievements service logged in through OpenFeint (kept between levels), achievement i numbered i.
-	static void LogIn()
+	internal static void LogIn()
 	{
 		SolnoLioTests.Restart();
 		SolnoLioInitializer init = null;
@@ -76,12 +76,16 @@ public class RoundTests : GameTest
 		Host.Frame();
 		Assert.Equal(0f, head.Energy);
 		Assert.True(avatar.EndGame && level.KOPanel.Visible);
+		Host.Run(1f);
 		avatar.Root.isKinematic = true;
-		int meters = (int)avatar.Meters;
+		Collider ground = level.ActiveBlocks.Last().GetComponentsInChildren<BoxCollider>().Single(c => c.tag == "Floor");
+		Host.Collide(level.Part("torso1").gameObject, ground, new Vector3(1f, 0f, 2f), Vector3.up, new Vector3(0f, 60f, 0f));
+		Assert.Equal(new Vector3(1f, ground.transform.parent.position.y - 12.3f, 2f), GameObject.Find("Crater(Clone)").transform.position);
 		Host.Run(4.5f);
 		Assert.Equal("InGame", Application.loadedLevelName);
+		int meters = (int)avatar.Meters;
 		Assert.True(Loaded("GameOver", 75));
-		Assert.Equal(new object[] { "Fred", "Easy", 0, 2, meters }, Enumerable.Range(0, 5).Select(i => level.Params.Pop()));
+		Assert.Equal(new object[] { "Fred", "Easy", 0, 3, meters }, Enumerable.Range(0, 5).Select(i => level.Params.Pop()));
 		Assert.Equal(meters, PlayerPrefs.GetInt("EasyScore"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SessionCount"));
 	}
@@ -89,7 +93,7 @@ public class RoundTests : GameTest
 	[Fact]
 	public void TheTutorialShowsItsStepsInOrderAsThePlayerSteersWithNoMetresNoDamageAndNoEnd()
 	{
-		Host.SetPlatform(RuntimePlatform.WindowsPlayer);
+		Host.SetAcceleration(new Vector3(0f, 0f, -1f));
 		level.Play(tutorial: true);
 		GUI3DPanel[] steps = level.Tutorial.Steps;
 		Host.Run(1f);
@@ -97,15 +101,15 @@ public class RoundTests : GameTest
 		Host.Run(4f);
 		Assert.True(Shown(steps[0]) && Shown(level.Tutorial.Background));
 		Assert.False(Shown(steps[1]));
-		Host.SetAxis("Horizontal", 1f);
+		Host.SetAcceleration(new Vector3(0f, -0.2f, -1f));
 		Host.Run(3.2f);
-		Host.SetAxis("Horizontal", 0f);
+		Host.SetAcceleration(new Vector3(0f, 0f, -1f));
 		Assert.True(Shown(steps[1]) && !Shown(steps[0]));
 		Host.Run(3.2f);
 		Assert.True(Shown(steps[2]) && !Shown(steps[1]));
 		Host.Run(3.2f);
 		Assert.False(Shown(steps[3]));
-		Host.SetAxis("Vertical", 1f);
+		Host.SetAcceleration(new Vector3(0.2f, 0f, -1f));
 		Host.Run(3.2f);
 		Assert.True(Shown(steps[3]) && !Shown(steps[2]));
 

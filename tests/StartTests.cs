@@ -6,6 +6,7 @@ public class StartTests : GameTest
 	[Fact]
 	public void StartupInitialisesBillingThenLoadsTheMainMenu()
 	{
+		IABAndroidManager.billingSupportedEvent = null;
 		Host.Level("StartupScene", () => Make<Startup>("Startup"));
 		Host.Load("StartupScene");
 		Host.Frames(2);

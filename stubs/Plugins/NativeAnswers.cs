@@ -7,7 +7,7 @@ using UnityEngine;
 public class NativeAnswers : MonoBehaviour
 {
 	static NativeAnswers instance;
-	Queue<Action> answers = new Queue<Action>();
+	Queue<KeyValuePair<float, Action>> answers = new Queue<KeyValuePair<float, Action>>();
 
 	internal static void Later(Action answer)
 	{
@@ -16,11 +16,12 @@ public class NativeAnswers : MonoBehaviour
 			instance = new GameObject("NativeAnswers").AddComponent<NativeAnswers>();
 			DontDestroyOnLoad(instance.gameObject);
 		}
-		instance.answers.Enqueue(answer);
+		instance.answers.Enqueue(new KeyValuePair<float, Action>(Time.realtimeSinceStartup, answer));
 	}
 
 	void Update()
 	{
-		while (answers.Count > 0) answers.Dequeue()();
+		// Only the answers queued in an earlier frame: the engine's clock moves on at each frame's start.
+		while (answers.Count > 0 && answers.Peek().Key < Time.realtimeSinceStartup) answers.Dequeue().Value();
 	}
 }

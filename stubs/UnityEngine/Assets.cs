@@ -57,7 +57,8 @@ namespace UnityEngine
         public byte[] EncodeToPNG()
         {
             bool alpha = format != TextureFormat.RGB24;
-            var b = BigGustave.PngBuilder.Create(Math.Max(1, width), Math.Max(1, height), alpha);
+            // Always with alpha: BigGustave 1.0.6 writes a corrupt palette for an RGB picture of 17 to 256 colours.
+            var b = BigGustave.PngBuilder.Create(Math.Max(1, width), Math.Max(1, height), true);
             for (int y = 0; y < height; y++)
                 for (int x = 0; x < width; x++)
                 {

@@ -93,6 +93,7 @@ namespace UnityEngine
 		/// <summary>A key pressed for the next frame.</summary>
 		public static void PressKey(KeyCode key) { Input.keys.Add(key); }
 		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
+		public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
 		public static void SetOrientation(DeviceOrientation orientation) { Input.deviceOrientation = orientation; }
 		/// <summary>The pointer (mouse or a finger) at a screen position, down or up, from the next frame on.</summary>
 		public static void SetPointer(Vector2 position, bool down) { Input.mousePosition = position; Input.mouseDown = down; }
