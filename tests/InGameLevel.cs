@@ -19,7 +19,8 @@ using UnityEngine;
 /// (400, 100), PlayAgain (700, 40).
 /// Inspector values chosen: MetersFactor 1 (a unit a metre), falling speeds 20 to 60 (cap at level 1: 24, 5: 40,
 /// 10: 60), two rubbish; blocks 10 apart, 5 in play, a level every 100 m, no relocation; Types Empty
-/// (0), Floor (1), Grid (2), "obstacle" with a Stake (3, every level's list); two F-R-E-D items; decal pools of 4.
+/// (0), Floor (1) with a child collider tagged "Floor", Grid (2), "obstacle" with a Stake (3, every level's list); two
+/// F-R-E-D items; decal pools of 4.
 /// The avatar prefab "Fred": AvatarMovement on the root, torso1 (IsRoot, no joint) under it, the ten other parts under
 /// torso1, each with MemberBehaviour, Rigidbody, BoxCollider, MeshRenderer, the Wund emitter prefab and a
 /// CharacterJoint to the part it hangs from. No physics solver: only torso1 has gravity, the others ride on it (as the
