@@ -95,8 +95,8 @@ namespace BackEndStandIn
                 {
                     string name = ctx.Request.QueryString["replay"];
                     type = "text/html; charset=utf-8";
-                    body = "<!DOCTYPE html><html><body><p>" + (name == null ? "Falling Fred back-end stand-in"
-                        : "Falling Fred replay " + WebUtility.HtmlEncode(name)
+                    body = "<!DOCTYPE html><html><body><p>" + (name == null ? "Back-end stand-in"
+                        : "Replay " + WebUtility.HtmlEncode(name)
                           + (replays.ContainsKey(name) ? "" : " (not found)")) + "</p></body></html>";
                 }
             }
