@@ -131,11 +131,11 @@ public class Screenshot : MonoBehaviour
 		{
 			int srcWidth = source.width;
 			
-			for (int x = 0; x < destWidth; x++)
+			for (int x = 0; x < destHeight; x++)
 			{
-				for (int y = 0; y < destHeight; y++)
+				for (int y = 0; y < destWidth; y++)
 				{
-					destPixels[y + (destHeight - x) * destWidth] = srcPixels[x + y * srcWidth];
+					destPixels[y + (destHeight - 1 - x) * destWidth] = srcPixels[x + y * srcWidth];
 				}
 			}
 		}
@@ -214,7 +214,7 @@ public class Screenshot : MonoBehaviour
 		byte[] bytes = image.EncodeToPNG();
 		
 	    Debug.Log("Saving: " + filename);
-		FileStream fileStream = File.OpenWrite(filename);
+		FileStream fileStream = File.Create(filename);
 		BinaryWriter binaryWriter = new BinaryWriter(fileStream);
 		binaryWriter.Write(bytes);
 		binaryWriter.Close();		

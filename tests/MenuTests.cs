@@ -486,6 +486,15 @@ public class MenuTests : GameTest
 		shot.ReduceCapture("picture.png", 16, 8, "half.png", 8, 4);
 		Color[] half = shot.LoadCapture("half.png", 1, 1).GetPixels();
 		Assert.Equal(Enumerable.Range(0, 32).Select(i => new Color(i % 8 * 32 / 255f, i / 8 * 64 / 255f, 200 / 255f, 1f)), half);
+
+		// On the iPhone the capture is turned in a square and saved at the screen's size in the app's Documents.
+		Host.Reset(Path.Combine(Root, "Fred.app"));
+		Host.SetPlatform(RuntimePlatform.IPhonePlayer);
+		Host.SetScreen(480, 320);
+		Directory.CreateDirectory(IPhonePaths.Documents());
+		Screenshot.Instance.Capture("iphone.png");
+		Texture2D iphone = Screenshot.Instance.LoadCapture("iphone.png", 1, 1);
+		Assert.Equal(new[] { 480, 320 }, new[] { iphone.width, iphone.height });
 	}
 
 	[Fact]
