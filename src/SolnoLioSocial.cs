@@ -80,7 +80,7 @@ public class SolnoLioSocial : MonoBehaviour {
 	
 	public static void FBShowPostMessageDialogWithOptions ( string message, string link, string linkName, string linkToImage, string caption ) {
 		
-		FacebookAndroid.showPostMessageDialogWithOptions ( message , link , linkName , null , caption );
+		FacebookAndroid.showPostMessageDialogWithOptions ( message , link , linkName , linkToImage , caption );
 	}
 	
 	public static void FBLogin () {

@@ -179,6 +179,15 @@ public class SolnoLioTests : GameTest
 	}
 
 	[Fact]
+	public void AFacebookPostWithOptionsKeepsItsImageLink()
+	{
+		SolnoLioSocial.FBShowPostMessageDialogWithOptions("My fall", "http://replay", "Replay", "http://image.png", "Fred");
+		Host.Frame();
+		Assert.Equal("My fall", Assert.Single(FacebookAndroid.Posts));
+		Assert.Equal("http://image.png", Assert.Single(FacebookAndroid.Images));
+	}
+
+	[Fact]
 	public void YesAndNoSetTheOpenFeintChoiceAndLoadTheMainMenu()
 	{
 		YesButton yes = null;
@@ -247,6 +256,9 @@ public class SolnoLioTests : GameTest
 		Tap(score);
 		Tap(achievements);
 		Assert.Equal(new[] { "dashboard", "leaderboards", "achievements" }, OpenFeintManager.Opened);
+		Host.SetReachability(iPhoneNetworkReachability.NotReachable);
+		Host.Frame();
+		Assert.True(menu.DisabledScore.renderer.enabled && !menu.EnabledScore.renderer.enabled);
 
 		Host.Reset(Root);
 		Host.SetReachability(iPhoneNetworkReachability.NotReachable);

@@ -1,12 +1,14 @@
 // Stand-in for the Facebook plugin (FacebookAndroid, FacebookAndroidManager): not Facebook, nothing is posted.
 // A frame later, as the native dialogs would: the login dialog signs the player in, the post dialog with a
-// message keeps it and succeeds, the one without (no one types here) is cancelled. The host reads Posts.
+// message keeps it (and its image link) and succeeds, the one without (no one types here) is cancelled. The host
+// reads Posts and Images.
 using System;
 using System.Collections.Generic;
 
 public static class FacebookAndroid
 {
 	public static List<string> Posts = new List<string>();
+	public static List<string> Images = new List<string>();
 
 	public static void init(string appId) { }
 
@@ -24,7 +26,7 @@ public static class FacebookAndroid
 
 	public static void showPostMessageDialogWithOptions(string message, string link, string linkName, string linkToImage, string caption)
 	{
-		NativeAnswers.Later(() => { Posts.Add(message); if (FacebookAndroidManager.dialogDidSucceedEvent != null) FacebookAndroidManager.dialogDidSucceedEvent(); });
+		NativeAnswers.Later(() => { Posts.Add(message); Images.Add(linkToImage); if (FacebookAndroidManager.dialogDidSucceedEvent != null) FacebookAndroidManager.dialogDidSucceedEvent(); });
 	}
 }
 
