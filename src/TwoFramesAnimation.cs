@@ -6,7 +6,7 @@ using UnityEngine;
 public class TwoFramesAnimation : GUI3DObject {
 	
 	float time;
-	bool first;
+	bool first = true;
 	
 	public float TimeBetweenFrames = 1f;
 	

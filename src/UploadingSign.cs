@@ -42,8 +42,8 @@ public class UploadingSign : MonoBehaviour
 				else
 				{
 					text.Text += ".";
+					pointCounter++;
 				}
-				pointCounter++;
 			}
 		}
 	}
