@@ -23,6 +23,8 @@ public class FacebookButton : GUI3DButton {
    private bool msgWindow = false;
    private bool ready = false;
    private static SolnoLioSocial.SocialNetworkingEventHandler p;
+   private SolnoLioSocial.SocialNetworkingEventHandler onDialogCompleted, onDialogDidntComplete;
+   private SolnoLioSocial.SocialNetworkingErrorEventHandler onLoginFailed, onPostFailed, onDialogFailed;
 
 
    public override void OnClick(Vector3 position) {
@@ -119,27 +121,27 @@ public class FacebookButton : GUI3DButton {
       }
 
 
-      // These handlers are added on every Start, so after a reload more than one of them may set
-      // ready. Setting ready twice is harmless.
-      SolnoLioSocial.facebookLoginFailed += (string error) => {
+      // These handlers are added on every Start and removed in OnDestroy, so only the live button's
+      // handlers run.
+      SolnoLioSocial.facebookLoginFailed += onLoginFailed = (string error) => {
         this.ready = true;
       };
 
-      SolnoLioSocial.facebookDialogCompleted += () => {
+      SolnoLioSocial.facebookDialogCompleted += onDialogCompleted = () => {
          this.ready = true;
          // Logging
          SolnoLioFlurry.LogEvent("EventWithParams", new System.Collections.Generic.Dictionary<string, string>() { { "Share_FB", GameLogic.Instance.currentAvatar } });
       };
 
-      SolnoLioSocial.facebookPostFailed += (string error) => {
+      SolnoLioSocial.facebookPostFailed += onPostFailed = (string error) => {
          this.ready = true;
       };
 
-      SolnoLioSocial.facebookDialogFailed += (string error) => {
+      SolnoLioSocial.facebookDialogFailed += onDialogFailed = (string error) => {
          this.ready = true;
       };
 
-      SolnoLioSocial.facebookDialogDidntComplete += () => {
+      SolnoLioSocial.facebookDialogDidntComplete += onDialogDidntComplete = () => {
          this.ready = true;
       };
 
@@ -149,6 +151,14 @@ public class FacebookButton : GUI3DButton {
          Skin = SkinIphone4;
       }
 
+   }
+
+   void OnDestroy() {
+      SolnoLioSocial.facebookLoginFailed -= onLoginFailed;
+      SolnoLioSocial.facebookDialogCompleted -= onDialogCompleted;
+      SolnoLioSocial.facebookPostFailed -= onPostFailed;
+      SolnoLioSocial.facebookDialogFailed -= onDialogFailed;
+      SolnoLioSocial.facebookDialogDidntComplete -= onDialogDidntComplete;
    }
 
 

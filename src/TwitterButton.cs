@@ -43,23 +43,26 @@ public class TwitterButton : GUI3DButton
 	
 	private static Dictionary<string,int> ah;
 	
+	private SolnoLioSocial.SocialNetworkingEventHandler onLogin, onPost;
+	private SolnoLioSocial.SocialNetworkingErrorEventHandler onLoginFailed, onPostFailed;
+	
 	// Use this for initialization
 	void Start ()
 	{
 		replaySaver = FindObjectOfType(typeof(ReplayManager)) as ReplayManager;
 		
 		Debug.Log("Start");
-		SolnoLioSocial.twitterLogin += delegate() 
+		SolnoLioSocial.twitterLogin += onLogin = delegate() 
 		{
 			error = string.Empty;
 			showLoginWindow = false;
 			msgWindow = true;
 		};
-		SolnoLioSocial.twitterLoginFailed += delegate(string error) 
+		SolnoLioSocial.twitterLoginFailed += onLoginFailed = delegate(string error) 
 		{
 			this.error = "Invalid User or Password";
 		};
-		SolnoLioSocial.twitterPost += delegate() 
+		SolnoLioSocial.twitterPost += onPost = delegate() 
 		{
 			ready = true;
 			
@@ -68,7 +71,7 @@ public class TwitterButton : GUI3DButton
 			
 			SolnoLioFlurry.LogEvent("EventWithParams", flurryDict);
 		};
-		SolnoLioSocial.twitterPostFailed += delegate(string error) 
+		SolnoLioSocial.twitterPostFailed += onPostFailed = delegate(string error) 
 		{
 			this.error = error;
 		};
@@ -81,6 +84,14 @@ public class TwitterButton : GUI3DButton
 		}
 				
 
+	}
+	
+	void OnDestroy()
+	{
+		SolnoLioSocial.twitterLogin -= onLogin;
+		SolnoLioSocial.twitterLoginFailed -= onLoginFailed;
+		SolnoLioSocial.twitterPost -= onPost;
+		SolnoLioSocial.twitterPostFailed -= onPostFailed;
 	}
 	
 	/**
@@ -257,10 +268,9 @@ public class TwitterButton : GUI3DButton
 					r.width = 90 * multiplier;
 					if(GUI.Button(r, "Publish"))
 					{
-						// The link is appended to msg itself, so pressing Publish again after a
-						// failure appends it a second time.
-						msg = msg + " " + GlobalParameters.Instance.LastReplayLink;
-						SolnoLioSocial.TWPostStatusUpdate(msg);
+						// The link is added to the post, not to msg, so pressing Publish again after a
+						// failure sends it once.
+						SolnoLioSocial.TWPostStatusUpdate(msg + " " + GlobalParameters.Instance.LastReplayLink);
 					}
 					r.x += 110 * multiplier;
 					if(GUI.Button(r, "Cancel"))
