@@ -285,8 +285,8 @@ public class AchievementsManager : MonoBehaviour
 	void Start()
 	{
 		// && binds tighter than ||, so TestOffline on its own subscribes the listeners on any
-		// platform, even with no social service available. When nothing is subscribed, the manager
-		// references below stay null, and OnEvent is never called.
+		// platform, even with no social service available. When nothing is subscribed, OnEvent is
+		// never called, and FixedUpdate looks up the manager references below.
 		if( (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) && SolnoLio.IsSocialNetworkServiceAvailable() || TestOffline )
 		{
 			GlobalDispatcher.Instance.AddListener( StakeEvent.EventName, OnEvent );
@@ -330,6 +330,15 @@ public class AchievementsManager : MonoBehaviour
 		// do.
 		if( Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer )
 		{
+			// Start looks the managers up only when the service is there at that time, so they are
+			// looked up here for a service that becomes available later.
+			if( replayManager == null )
+			{
+				replayManager = FindObjectOfType( typeof( ReplayManager ) ) as ReplayManager;
+				tutorial = FindObjectOfType( typeof( TutorialManager ) ) as TutorialManager;
+				logic = FindObjectOfType( typeof( GameLogic ) ) as GameLogic;
+			}
+
 			if( SolnoLio.IsSocialNetworkServiceAvailable() && !replayManager.Playing && !tutorial.Tutorial )
 			{
 				// The avatar may not exist yet when Start runs, so the search is repeated every
@@ -591,7 +600,10 @@ public class AchievementsManager : MonoBehaviour
 
 		if( e.MemberName == "head" )
 		{
-			OnAchieved( AirHeadName, AirHeadDesc, AirHeadIcon, AirHeadId );
+			if( amputedArms == 0 && amputedLegs == 0 )
+			{
+				OnAchieved( AirHeadName, AirHeadDesc, AirHeadIcon, AirHeadId );
+			}
 			
 			// This is evaluated only when the head is removed. Both "1" arm bits, both "1" leg
 			// bits and the torso amputation must have been recorded earlier.
@@ -602,25 +614,37 @@ public class AchievementsManager : MonoBehaviour
 		}
 		else if( e.MemberName == "leftleg1" )
 		{
-			// The PegLeg and ShoeDiscount unlocks have no guard against other amputations.
-			OnAchieved( PegLegName, PegLegDesc, PegLegIcon, PegLegId );
-			OnAchieved( ShoeDiscountName, ShoeDiscountDesc, ShoeDiscountIcon, ShoeDiscountId );
+			// PegLeg and ShoeDiscount need no other amputation recorded before this one.
+			if( amputations.Count == 0 )
+			{
+				OnAchieved( PegLegName, PegLegDesc, PegLegIcon, PegLegId );
+				OnAchieved( ShoeDiscountName, ShoeDiscountDesc, ShoeDiscountIcon, ShoeDiscountId );
+			}
 			amputedLegs |= LeftLeg1;
 		}
 		else if( e.MemberName == "leftleg2" )
 		{
-			OnAchieved( ShoeDiscountName, ShoeDiscountDesc, ShoeDiscountIcon, ShoeDiscountId );
+			if( amputations.Count == 0 )
+			{
+				OnAchieved( ShoeDiscountName, ShoeDiscountDesc, ShoeDiscountIcon, ShoeDiscountId );
+			}
 			amputedLegs |= LeftLeg2;
 		}
 		else if( e.MemberName == "rightleg1" )
 		{
-			OnAchieved( PegLegName, PegLegDesc, PegLegIcon, PegLegId );
-			OnAchieved( ShoeDiscountName, ShoeDiscountDesc, ShoeDiscountIcon, ShoeDiscountId );
+			if( amputations.Count == 0 )
+			{
+				OnAchieved( PegLegName, PegLegDesc, PegLegIcon, PegLegId );
+				OnAchieved( ShoeDiscountName, ShoeDiscountDesc, ShoeDiscountIcon, ShoeDiscountId );
+			}
 			amputedLegs |= RightLeg1;
 		}
 		else if( e.MemberName == "rightleg2" )
 		{
-			OnAchieved( ShoeDiscountName, ShoeDiscountDesc, ShoeDiscountIcon, ShoeDiscountId );
+			if( amputations.Count == 0 )
+			{
+				OnAchieved( ShoeDiscountName, ShoeDiscountDesc, ShoeDiscountIcon, ShoeDiscountId );
+			}
 			amputedLegs |= RightLeg2;
 		}
 		else if( e.MemberName == "leftarm1" )

@@ -346,7 +346,7 @@ public class AvatarMovement : MonoBehaviour
 
         // Each pair of avatar parts is told to ignore the other once, so the ragdoll does not
         // collide with itself. For example, 10 parts make 45 pairs.
-        for (int i = 0; i < members.Length - 1; i++)
+        for (int i = 0; i < members.Length; i++)
         {
             MemberBehaviour member1 = members[i];
 
@@ -557,8 +557,8 @@ public class AvatarMovement : MonoBehaviour
             }
         }
 
-        // Star alpha follows the remaining penalty. With HitTimePenalty 2 and 0.5 s left, alpha is
-        // 0.25.
+        // Star alpha follows the remaining penalty but never rises, so only stars shown by a head
+        // hit fade. With HitTimePenalty 2 and 0.5 s left, alpha is at most 0.25.
         if (hitPenaltyTimer != 0)
         {
             hitPenaltyTimer -= Time.fixedDeltaTime;
@@ -571,7 +571,7 @@ public class AvatarMovement : MonoBehaviour
             foreach (Renderer rend in stars)
             {
                 Color c = rend.material.color;
-                c.a = hitPenaltyTimer / HitTimePenalty;
+                c.a = Mathf.Min(c.a, hitPenaltyTimer / HitTimePenalty);
                 rend.material.color = c;
             }
         }
@@ -585,7 +585,7 @@ public class AvatarMovement : MonoBehaviour
                 // Pressing D empties the energy of the avatar parts and ends the game.
                 if (Input.GetKeyDown(KeyCode.D))
                 {
-                    for (int i = 0; i < members.Length - 1; i++)
+                    for (int i = 0; i < members.Length; i++)
                     {
                         MemberBehaviour member1 = members[i];
 

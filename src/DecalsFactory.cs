@@ -36,7 +36,7 @@ public class DecalsFactory : MonoBehaviour {
    /// impact was.
    /// </summary>
    public void Create(Vector3 position, Vector3 normal, float impactForce) {
-      GameObject obj = Create();
+      GameObject obj;
       SplatBehaviour behaviour;
       Transform trans;
 
@@ -69,7 +69,7 @@ public class DecalsFactory : MonoBehaviour {
    /// Same as the force-based overload, but always uses the full MaxDecalsCount and MaxScale.
    /// </summary>
    public void Create(Vector3 position, Vector3 normal) {
-      GameObject obj = Create();
+      GameObject obj;
 
       SplatBehaviour behaviour;
       Transform trans;

@@ -53,8 +53,8 @@ public class GlobalDispatcher : MonoBehaviour
 	
 	public void RemoveListener(string evt, OnEvent callback)
 	{
-		// Removing an entry while Dispatch iterates would break the ArrayList enumerator. Removals
-		// made during a dispatch are queued and applied after the loop.
+		// Dispatch walks a copy of the list. Removals made during a dispatch are queued and applied
+		// after the loop.
 		if (!running)
 		{
 			if (eventCallbacks.ContainsKey(evt) && ((ArrayList)eventCallbacks[evt]).Contains(callback))
@@ -76,14 +76,15 @@ public class GlobalDispatcher : MonoBehaviour
 		// Names are matched as exact, case-sensitive keys.
 		if (eventCallbacks.Contains(evt.Name))
 		{
-			foreach(OnEvent e in (ArrayList)eventCallbacks[evt.Name])
+			foreach(OnEvent e in ((ArrayList)eventCallbacks[evt.Name]).ToArray())
 				e(evt);
 		}
 		
 		if (purge.Count != 0)
 		{
 			foreach(Purge k in purge)
-				((ArrayList)eventCallbacks[k.Key]).Remove(k.Callback);
+				if (eventCallbacks.ContainsKey(k.Key))
+					((ArrayList)eventCallbacks[k.Key]).Remove(k.Callback);
 			
 			purge.Clear();
 		}

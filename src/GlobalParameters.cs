@@ -23,6 +23,11 @@ public class GlobalParameters : MonoBehaviour
         {
             if (instance == null)
             {
+                // The scene's object may not have run Start yet.
+                instance = UnityEngine.Object.FindObjectOfType(typeof(GlobalParameters)) as GlobalParameters;
+            }
+            if (instance == null)
+            {
                 instance = new GameObject { name = "GlobalParameters" }.AddComponent<GlobalParameters>();
             }
             return instance;

@@ -25,6 +25,13 @@ public class Helix : MonoBehaviour {
     /// Speed is in degrees per second, because AngleAxis takes degrees.
     /// </summary>
     void FixedUpdate() {
+        // The avatar may spawn after this object wakes, so it is looked up until it is found.
+        if (avatar == null) {
+            avatar = FindObjectOfType(typeof(AvatarMovement)) as AvatarMovement;
+            if (avatar == null) {
+                return;
+            }
+        }
         if (!avatar.kinematic) {
             transform.rotation *= Quaternion.AngleAxis(Speed * Time.fixedDeltaTime, Axis);
         }

@@ -28,7 +28,7 @@ public class ItemManager : MonoBehaviour {
 
     public GameObject Create(GameObject type) {
         // Only prefabs listed in Types have pools. A null type returns null.
-        if (type == null || pools[type] == null) {
+        if (type == null || !pools.ContainsKey(type)) {
             Debug.Log(type);
             return null;
         }

@@ -316,7 +316,7 @@ public class LevelFactory : MonoBehaviour
 
 		// Once the player falls past -DistanceBeforeRelocate, player, camera, live blocks and the
 		// spawn threshold all move up by the same amount, so relative positions stay equal while
-		// coordinates stay small. Live items are not shifted here.
+		// coordinates stay small. Live items move with them.
 		if (Mathf.FloorToInt(Avatar.Root.transform.position.y) < -DistanceBeforeRelocate)
 		{
 			Vector3 newPosition = Vector3.up * DistanceBeforeRelocate;
@@ -326,6 +326,11 @@ public class LevelFactory : MonoBehaviour
 			checkCurrentBlock += DistanceBeforeRelocate;
 
 			foreach(GameObject go in aliveGOs)
+			{
+				go.transform.position += newPosition;
+			}
+
+			foreach(GameObject go in aliveItems)
 			{
 				go.transform.position += newPosition;
 			}

@@ -58,8 +58,8 @@ public class MemberBehaviour : MonoBehaviour
 		}
 		set 
 		{
-			// Out-of-range indices are silently ignored, so a fully drained part keeps its
-			// previous texture unless the last index is set directly.
+			// Out-of-range indices are silently ignored; UpdateGoreTexture clamps its index to the
+			// last texture.
 			if (value < GoreTextures.Length) 
 			{
 				currentGoreTexture = value;
@@ -559,7 +559,7 @@ public class MemberBehaviour : MonoBehaviour
 				memberHitEvent.MemberName = this.gameObject.name;
 				memberHitEvent.Force = force;
                 GlobalDispatcher.Instance.Dispatch(memberHitEvent);
-				if (movement.ActivateBlood && force > this.MinForceForDecal)
+				if (movement.ActivateBlood && force > this.MinForceForDecal && factory != null)
 				{
 					ContactPoint contact = collisionInfo.contacts[0];
 					factory.Create(contact.point, contact.normal, force);// ... hit blood on the wall ...
@@ -777,8 +777,9 @@ public class MemberBehaviour : MonoBehaviour
 	public void UpdateGoreTexture () 
 	{
 		// Maps lost energy to a texture index: with 4 textures, Energy 60 gives floor(0.4 * 4) = 1
-		// and Energy 0 gives 4, which the setter rejects because it is not below the length.
+		// and Energy 0 gives 4, clamped to the last texture, 3.
 		int newIdx = Mathf.FloorToInt((1.0f - Energy / 100f) * (float)GoreTextures.Length);// magic stuff
+		newIdx = Mathf.Min(newIdx, GoreTextures.Length - 1);
 		CurrentGoreTexture = newIdx;// update the gore texture index
 	}
 }

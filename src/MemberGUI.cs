@@ -98,7 +98,7 @@ public class MemberGUI : MonoBehaviour
 				// Same mapping as the head gore textures, clamped so zero energy shows the last
 				// frame.
 				int newIdx = Mathf.FloorToInt((1.0f - Member.Energy / 100f) * (float)Avatar.TexturesA.Length);
-				newIdx = Mathf.Min(newIdx, Avatar.TexturesA.Length - 1);
+				newIdx = Mathf.Min(newIdx, maxIdx - 1);
 				
 				// Frame wait scales with falling speed: faster falls swap faces more often; zero
 				// vertical speed makes the wait infinite.

@@ -4,7 +4,7 @@ public class RandomTable : MonoBehaviour {
   public int RandomCount = 10000;
 
   private static float[] randoms = null;
-  private static int count;
+  private static int count = 10000;
   private static int id;
   private static int seed;
 

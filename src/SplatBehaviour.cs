@@ -58,7 +58,7 @@ public class SplatBehaviour : MonoBehaviour
 			// Check vertexes for sanity check
 			foreach (Vector3 vertex in mesh.vertices)
 			{
-				Vector3 normal = transform.TransformPoint(mesh.normals[0]);
+				Vector3 normal = transform.rotation * mesh.normals[0];
 				Vector3 vertex2 = transform.TransformPoint(vertex);
 				if(!Physics.Raycast(vertex2, normal.normalized, 1))
 				{

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Loader;
 using UnityEngine;
 using Xunit;
 
@@ -326,5 +327,98 @@ public class RoundTests : GameTest
 		Assert.False(leg.Bleeding);
 		Assert.Null(leg.GetComponent<CharacterJoint>());
 		Assert.False(level.Avatar.EndGame);
+	}
+
+	[Fact]
+	public void LettersRestoreAHeadListedLastAndItemsComeOnlyFromTheirPoolsEvenBeforeAnyRandomTableWoke()
+	{
+		// The classes as a newly started app has them: an item enabled before any RandomTable woke draws its letter.
+		System.Type fresh = new AssemblyLoadContext(null, true).LoadFromAssemblyPath(typeof(RandomTable).Assembly.Location).GetType("RandomTable");
+		Assert.InRange((int)fresh.GetMethod("Range", new[] { typeof(int), typeof(int) }).Invoke(null, new object[] { 0, 4 }), 0, 3);
+
+		Transform head = level.AvatarPrefab.GetComponentsInChildren<Transform>().Single(t => t.name == "head"), torso = head.parent;
+		head.parent = null;
+		head.parent = torso;
+		level.Play();
+		Host.Run(3f);
+		Assert.Null(level.Items.Create(level.Splat));
+		Hit("head", new Vector3(0f, 20f, 0f));
+		foreach (char letter in "FRED")
+		{
+			GameObject item = level.Items.Create(level.Item);
+			item.name = letter.ToString();
+			Host.Trigger(level.Part("head").gameObject, item.collider);
+			Host.Run(1.1f);
+		}
+		Assert.Equal(100f, level.Part("head").Energy);
+	}
+
+	[Fact]
+	public void ALiveItemMovesUpWithTheShaftWhenTheWorldIsRelocated()
+	{
+		level.Play();
+		level.Factory.FredItemProbability = 100;
+		level.Factory.DistanceBeforeRelocate = 25f;
+		FredItem item = null;
+		Assert.True(Host.RunUntil(() => (item = (FredItem)Object.FindObjectOfType(typeof(FredItem))) != null, 90));
+		Transform root = level.Avatar.Root.transform;
+		float y = root.position.y;
+		Assert.True(Host.RunUntil(() => { float was = y; y = root.position.y; return y > was; }, 90));
+		Assert.True(item.gameObject.active);
+		// Items are placed a quarter block (2.5) below a block.
+		Assert.Contains(level.ActiveBlocks, b => Mathf.Abs(b.transform.position.y - 2.5f - item.transform.position.y) < 0.01f);
+	}
+
+	[Fact]
+	public void ASceneWithItsOwnParametersAndNoWallDecalFactoryPlaysWithThem()
+	{
+		// Re-registered builds; the kept params object made first is the one the round reads.
+		InGameLevel.Register(l =>
+		{
+			GameObject.Find("DecalsFactory").active = false;
+			Make<GlobalParameters>("GlobalParameters").Gore = false;
+		});
+		level.Play();
+		Host.Run(3f);
+		Assert.Single(Object.FindObjectsOfType(typeof(GlobalParameters)));
+		Assert.Single(level.Part("head").GoreTextures);
+		Hit("head", new Vector3(0f, 30f, 0f));
+		Assert.Equal(85f, level.Part("head").Energy);
+	}
+
+	[Fact]
+	public void AServiceUpOnlyAfterTheRoundStartedStillUnlocksDistanceAchievements()
+	{
+		level.AvatarPrefab.GetComponent<AvatarMovement>().MetersFactor = 20f;
+		level.Play();
+		Host.Run(1f);
+		LogIn();
+		Host.Run(3f);
+		Assert.True(SolnoLio.HasAchievement("deepplunger1"));
+	}
+
+	[Fact]
+	public void AListenerAddedDuringADispatchRunsFromTheNextOne()
+	{
+		level.Play();
+		int calls = 0;
+		level.Dispatcher.AddListener("Test", e => level.Dispatcher.AddListener("Test", f => calls++));
+		level.Dispatcher.Dispatch(new LordEvent(null, "Test"));
+		Assert.Equal(0, calls);
+		level.Dispatcher.Dispatch(new LordEvent(null, "Test"));
+		Assert.Equal(1, calls);
+	}
+
+	[Fact]
+	public void AHelixWokenBeforeTheAvatarSpinsOnceTheRoundsAvatarIsThere()
+	{
+		Helix helix = null;
+		Host.Build(() => helix = Make<Helix>("Helix"));
+		Object.DontDestroyOnLoad(helix.gameObject);
+		Host.Frame();
+		Assert.Equal(Quaternion.identity, helix.transform.rotation);
+		level.Play();
+		Host.Run(1f);
+		Assert.NotEqual(Quaternion.identity, helix.transform.rotation);
 	}
 }
