@@ -404,8 +404,10 @@ public class GameLogic : MonoBehaviour {
             // Example: min 10, max 30, level 5 of 10 gives 10 + 20 * 5 / 10 = 20.
             avatar.MaxFallingSpeed = Mathf.Min(avatar.MinFallingSpeed + factor * levelFactory.CurrentLevel / levelFactory.LevelsCount, maxFallingSpeed);
 
-            // This is cached for SaveCurrentScore, which runs from OnDisable.
-            meters = (int)avatar.Meters;
+            // This is cached for SaveCurrentScore, which runs from OnDisable. A replay's distance
+            // is no score, so it is cached only in a live round.
+            if (!playingReplay)
+                meters = (int)avatar.Meters;
 
             // The fall time refreshes only when the truncated height drops. Example: going from
             // -10.2 to -10.9 doesn't count, but reaching -11.1 does.

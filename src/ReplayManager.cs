@@ -78,6 +78,9 @@ public class ReplayManager : MonoBehaviour
 		
 
 			MemberBehaviour[] mb = Avatar.GetComponentsInChildren<MemberBehaviour> ();
+			// A new avatar's members replace the old one's; the camera stays first.
+			memberBehaviours.Clear ();
+			gameObjects.RemoveRange (1, gameObjects.Count - 1);
 			// joints uses the same index as memberBehaviours. Entries for root members stay
 			// default because a root has no joint.
 			joints = new JointInfo[mb.Length];
@@ -243,6 +246,7 @@ public class ReplayManager : MonoBehaviour
 
 	public void StartRecording()
 	{
+		startRead = 0;
 		read = startRead;
 		iteration = 0;
 		recording = true;
@@ -312,9 +316,9 @@ public class ReplayManager : MonoBehaviour
 
 		bool dismantleState = false;
 		bool jointBrokeState = false;
-		ReplayData data = Read ();
 		ReplayData nextData;
 		bool readNext = ReadNext (out nextData);
+		ReplayData data = Read ();
 		RandomTable.Id = data.randomId;
 		
 		for (int i=0; i<gameObjects.Count; ++i) {
@@ -363,8 +367,9 @@ public class ReplayManager : MonoBehaviour
 			}
 
 			// The joint is destroyed only on the frame where the break first appears, which
-			// mirrors the physics break from the recording.
-			if (jointBrokeState && jointBrokeState != lastJointBrokeState)
+			// mirrors the physics break from the recording. jointBrokeState is that edge for
+			// this member alone, so members that break in the same frame each lose their joint.
+			if (jointBrokeState && i < data.membersData.Length)
 			{
 				if(memberBehaviours[i].Joint != null)
 				{
@@ -985,9 +990,11 @@ public class ReplayManager : MonoBehaviour
 			levelFactory.TilesCount [i] = reader.ReadInt32 ();
 		}
 
-		// Loading replaces the whole buffer. Frames are stored from slot 0, and iteration ends as
-		// the frame count, so read == 0 marks the start.
-		replayData = new ReplayData[MaxIterations];
+		// Loading refills the buffer from slot 0, and iteration ends as the frame count, so
+		// read == 0 marks the start. The slots after the loaded frames keep their allocated
+		// arrays for later recording or reading.
+		if (replayData == null)
+			replayData = new ReplayData[MaxIterations];
 
 		while(reader.BaseStream.Position < reader.BaseStream.Length) {
 			ReplayData data;

@@ -16,6 +16,7 @@ public class ReplayTests : GameTest
 	GUI3DManager list;
 	YesRemoveButton yes;
 	NoRemoveButton no;
+	int iterations; // when set, the ReplayManager's MaxIterations for the rounds played after
 
 	public ReplayTests()
 	{
@@ -34,6 +35,7 @@ public class ReplayTests : GameTest
 			save.ReplayPanel = slot.ReplayPanel = cancel.ReplayPanel = l.ReplayPanel;
 			startStop = Item<StartStopReplayButton>(l.ReplayPanelWithoutSave, 100f, 50f);
 			startStop.PlayPauseButtonText = Make<GUI3DText>("StartStopText");
+			if (iterations > 0) l.ReplayManager.MaxIterations = iterations;
 		}, l => view = Item<ViewReplayButton>(l.PlayAgain.transform.parent, 100f, 40f));
 	}
 
@@ -184,5 +186,79 @@ public class ReplayTests : GameTest
 		Assert.Equal("Fred", level.Logic.currentAvatar);
 		replays.SaveInDocument("again.replay");
 		Assert.Equal(File.ReadAllBytes(Document("saved.replay")), File.ReadAllBytes(Document("again.replay")));
+	}
+
+	[Fact]
+	public void AReplayViewedToItsEndLeavesTheBestScoreAsItWas()
+	{
+		Round(level);
+		PlayerPrefs.SetInt("EasyScore", 1);
+		Tap(view);
+		Assert.True(Loaded("InGame"));
+		Tap(play);
+		Assert.True(Host.RunUntil(() => !level.ReplayManager.Playing, 600));
+		Assert.True(level.Avatar.Meters > 20f);
+		InGameLevel.Quit();
+		Assert.Equal(1, PlayerPrefs.GetInt("EasyScore", 0));
+	}
+
+	/// <summary>Each fixed step after the replay manager's, whether the part's joint is gone and whether it reads broken.</summary>
+	class Steps : MonoBehaviour
+	{
+		public MemberBehaviour Part;
+		public System.Collections.Generic.List<string> Log = new System.Collections.Generic.List<string>();
+		void FixedUpdate() { Log.Add((Part.Joint == null ? "gone" : "joint") + (Part.IsJointBroke ? " broken" : "")); }
+	}
+
+	[Fact]
+	public void JointsBrokenInOneFrameAreBothDestroyedInPlaybackOneStepBeforeTheFrameThatReadsThemBroken()
+	{
+		Round(level, held: () => { Host.BreakJoint(level.Part("leftarm1").Joint, 0f); Host.BreakJoint(level.Part("leftarm2").Joint, 0f); });
+		Tap(view);
+		Assert.True(Loaded("InGame"));
+		Host.Frame();
+		Steps steps = Make<Steps>("Steps");
+		steps.Part = level.Part("leftarm1");
+		Tap(play);
+		Assert.True(Host.RunUntil(() => !level.ReplayManager.Playing, 600));
+		Assert.True(level.Part("leftarm1").Joint == null && level.Part("leftarm2").Joint == null);
+		Assert.Equal(new[] { "gone", "gone broken" }, steps.Log.Skip(steps.Log.IndexOf("gone")).Take(2));
+	}
+
+	[Fact]
+	public void AfterAShorterReplayIsLoadedTheLastRoundsReplayStillReadsBackWhole()
+	{
+		string current = Round(level);
+		level.Play();
+		Host.Run(0.5f);
+		level.ReplayManager.SaveInDocument("short.replay");
+		level.Replay("short.replay");
+		Host.Frame();
+		Assert.Equal(current, level.ReplayManager.GetReplayString());
+	}
+
+	[Fact]
+	public void RecordingStartedAgainAfterTheBufferWrappedPlaysOnlyWhatItRecorded()
+	{
+		iterations = 30;
+		level.Play();
+		Host.Run(2f);
+		ReplayManager replays = level.ReplayManager;
+		replays.StartRecording();
+		Host.Run(0.1f);
+		replays.Play();
+		Host.Run(0.2f);
+		Assert.False(replays.Playing);
+	}
+
+	[Fact]
+	public void AvatarObjectsSetAgainReplaceTheOldOnesAndTheRoundStillSavesAndLoads()
+	{
+		level.Play();
+		Host.Run(0.5f);
+		ReplayManager replays = level.ReplayManager;
+		replays.SetAvatarObjects();
+		Host.Run(0.5f);
+		Assert.True(replays.SaveInDocument("again.replay") && replays.LoadFromDocument("again.replay"));
 	}
 }
