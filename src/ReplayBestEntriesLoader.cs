@@ -74,6 +74,11 @@ public class ReplayBestEntriesLoader : MonoBehaviour {
             
             loading.renderer.enabled = false;
         }
+        else {
+            // As for a failed replay load: the error label shows the text it already holds.
+            loading.renderer.enabled = false;
+            loadingError.renderer.enabled = true;
+        }
     }
 
     public void LoadReplay(int repNumber) {

@@ -262,6 +262,45 @@ public class BackEndTests : GameTest
 	}
 
 	[Fact]
+	public void AFailedTokenStepReachesEachCallerAndLeavesTheBackEndFree()
+	{
+		BackEnd();
+		using (new Canned("<err>ERR_X</err>"))
+			foreach (Action<CmdDlg> request in new Action<CmdDlg>[] { cb => FallingFredBackEnd.SaveReplay("QUJD", cb),
+				cb => FallingFredBackEnd.LoadReplay("f.ff", cb), cb => FallingFredBackEnd.RankReplay("f.ff", 3, cb),
+				cb => FallingFredBackEnd.UpdateDesc("f.ff", "d", cb) })
+			{
+				string failure = null;
+				request((r, ok, e) => failure = ok ? "ok" : e);
+				Until(() => failure != null);
+				Assert.Equal("ERR_X", failure);
+				Assert.False(FallingFredBackEnd.IsBusy());
+			}
+	}
+
+	[Fact]
+	public void AFailedBestListHidesLoadingAndShowsTheLoadersError()
+	{
+		BackEnd();
+		ReplayBestEntriesLoader loader = null;
+		using (new Canned("<err>ERR_X</err>"))
+		{
+			Host.Build(() =>
+			{
+				loader = Make<ReplayBestEntriesLoader>("ReplayBestEntriesLoader");
+				loader.replayEntries = new[] { Text("Entry0") };
+				loader.replayPlayerEntries = new[] { Text("Player0") };
+				loader.loading = Text("Loading");
+				loader.loadingError = Text("LoadingError");
+			});
+			Host.Frame();
+			Until(() => !loader.IsLoading());
+		}
+		Assert.False(loader.loading.renderer.enabled);
+		Assert.True(loader.loadingError.renderer.enabled);
+	}
+
+	[Fact]
 	public void ReplayInitFromAnyOtherAddressShowsItsMessageAndGoesNowhere()
 	{
 		Host.Level("ReplayInit", () => Make<ReplayInit>("ReplayInit"));
