@@ -286,7 +286,11 @@ public class AchievementsManager : MonoBehaviour
 	{
 		// && binds tighter than ||, so TestOffline on its own subscribes the listeners on any
 		// platform, even with no social service available. When nothing is subscribed, OnEvent is
-		// never called, and FixedUpdate looks up the manager references below.
+		// never called. The managers are looked up either way, as FixedUpdate reads them once the
+		// service becomes available.
+		replayManager = FindObjectOfType( typeof( ReplayManager ) ) as ReplayManager;
+		tutorial = FindObjectOfType( typeof( TutorialManager ) ) as TutorialManager;
+		logic = FindObjectOfType( typeof( GameLogic ) ) as GameLogic;
 		if( (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) && SolnoLio.IsSocialNetworkServiceAvailable() || TestOffline )
 		{
 			GlobalDispatcher.Instance.AddListener( StakeEvent.EventName, OnEvent );
@@ -294,9 +298,6 @@ public class AchievementsManager : MonoBehaviour
 			GlobalDispatcher.Instance.AddListener( JointBreakEvent.EventName, OnEvent );
 	
 			avatar = FindObjectOfType( typeof( AvatarMovement ) ) as AvatarMovement;
-			replayManager = FindObjectOfType( typeof( ReplayManager ) ) as ReplayManager;
-			tutorial = FindObjectOfType( typeof( TutorialManager ) ) as TutorialManager;
-			logic = FindObjectOfType( typeof( GameLogic ) ) as GameLogic;
 		}
 	}
 	
@@ -330,15 +331,6 @@ public class AchievementsManager : MonoBehaviour
 		// do.
 		if( Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer )
 		{
-			// Start looks the managers up only when the service is there at that time, so they are
-			// looked up here for a service that becomes available later.
-			if( replayManager == null )
-			{
-				replayManager = FindObjectOfType( typeof( ReplayManager ) ) as ReplayManager;
-				tutorial = FindObjectOfType( typeof( TutorialManager ) ) as TutorialManager;
-				logic = FindObjectOfType( typeof( GameLogic ) ) as GameLogic;
-			}
-
 			if( SolnoLio.IsSocialNetworkServiceAvailable() && !replayManager.Playing && !tutorial.Tutorial )
 			{
 				// The avatar may not exist yet when Start runs, so the search is repeated every
