@@ -88,7 +88,7 @@ public class AchievementPopup : MonoBehaviour
 			}
 			else if (!sound && !popup.IsEasingIn)
 			{
-				SoundManager.PlaySound(29);
+				SoundManager.PlaySound((int)SndIdInGame.SND_ACHIEVEMENT);
 				sound = true;
 			}
 		}

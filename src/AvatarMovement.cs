@@ -871,7 +871,7 @@ public class AvatarMovement : MonoBehaviour
             // The flag blocks a second crater until RecycleCrater clears it.
             craterCreated = true;
 
-            SoundManager.PlaySound(32);
+            SoundManager.PlaySound((int)SndIdInGame.SND_CRATER);
 
             // The avatar explodes only when an explosion prefab was given.
             if (explosion != null)
@@ -908,7 +908,7 @@ public class AvatarMovement : MonoBehaviour
             // 100.
             float velSqrMag = Root.velocity.sqrMagnitude / (MaxFallingSpeed * MaxFallingSpeed);
             int volume = (int)(100 * velSqrMag);
-            SoundManager.PlaySound(1 + num, volume);
+            SoundManager.PlaySound((int)SndIdInGame.SND_HIT1 + num, volume);
 
             // A voice plays unless the head is already gone. A hit on a dismantled head marks the
             // avatar as decapitated and silences later voices.
@@ -917,21 +917,21 @@ public class AvatarMovement : MonoBehaviour
                 if (GameLogic.Instance.currentAvatar == "ZombieFred")
                 {
                     num = UnityEngine.Random.Range(0, 3);
-                    SoundManager.PlaySound(44 + num, volume);
+                    SoundManager.PlaySound((int)SndIdInGame.SND_ZOMBIEHIT1 + num, volume);
                 }
                 else if (GameLogic.Instance.currentAvatar == "Metal")
                 {
                     num = UnityEngine.Random.Range(0, 3);
-                    SoundManager.PlaySound(38 + num, volume);
+                    SoundManager.PlaySound((int)SndIdInGame.SND_METALOUCH1 + num, volume);
                 }
                 else if (GameLogic.Instance.currentAvatar == "LadyGaga" || GameLogic.Instance.currentAvatar == "LadyGaga_Android")
                 {
-                    SoundManager.PlaySound(36, volume);
+                    SoundManager.PlaySound((int)SndIdInGame.SND_GAGAHIT4, volume);
                 }
                 else
                 {
                     num = UnityEngine.Random.Range(0, 11);
-                    SoundManager.PlaySound(6 + num, volume);
+                    SoundManager.PlaySound((int)SndIdInGame.SND_OUCH1 + num, volume);
                 }
             }
             else
@@ -967,16 +967,16 @@ public class AvatarMovement : MonoBehaviour
             // LadyGaga avatars have no avoid sound but still play the shout clip.
             if (GameLogic.Instance.currentAvatar == "ZombieFred")
             {
-                SoundManager.PlaySound(47);
+                SoundManager.PlaySound((int)SndIdInGame.SND_ZOMBIEYAHOO);
             }
             else if (GameLogic.Instance.currentAvatar == "Metal")
             {
-                SoundManager.PlaySound(41);
+                SoundManager.PlaySound((int)SndIdInGame.SND_METALYAHOO);
             }
             else if (GameLogic.Instance.currentAvatar != "LadyGaga" && GameLogic.Instance.currentAvatar != "LadyGaga_Android")
             {
                 mult = UnityEngine.Random.Range(0, 2);
-                SoundManager.PlaySound(25 + mult);
+                SoundManager.PlaySound((int)SndIdInGame.SND_YAHOO1 + mult);
             }
 
             if (HeadAnimation != null)
@@ -1022,11 +1022,11 @@ public class AvatarMovement : MonoBehaviour
                 lettersCollected = 0;
                 head.UpdateGoreTexture();
 
-                SoundManager.PlaySound(28);
+                SoundManager.PlaySound((int)SndIdInGame.SND_FRED);
             }
             else
             {
-                SoundManager.PlaySound(27);
+                SoundManager.PlaySound((int)SndIdInGame.SND_COLLECT);
             }
         }
     }

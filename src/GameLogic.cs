@@ -350,12 +350,12 @@ public class GameLogic : MonoBehaviour {
                 // The Metal and ZombieFred avatars get intro track 43, which chains to track 42
                 // through OnMusicIntroStop.
                 if (currentAvatar == "Metal" || currentAvatar == "ZombieFred") {
-                    SoundManager.PlayMusic(43, OnMusicIntroStop);
+                    SoundManager.PlayMusic((int)SndIdInGame.MUS_METAL_INTRO, OnMusicIntroStop);
                 }
                 else {
-                    SoundManager.PlayMusic(0);
+                    SoundManager.PlayMusic((int)SndIdInGame.SND_MUSIC);
                 }
-                SoundManager.PlaySound(23);
+                SoundManager.PlaySound((int)SndIdInGame.SND_WINDLOOP);
                 firstUpdate = false;
             }
 
@@ -392,7 +392,7 @@ public class GameLogic : MonoBehaviour {
             // per round.
             if (!playingReplay && highScore < (int)avatar.Meters) {
                 if (!highScoreBroken && !(isHighScoreZero)) {
-                    SoundManager.PlaySound(29);
+                    SoundManager.PlaySound((int)SndIdInGame.SND_ACHIEVEMENT);
                     highScoreBroken = true;
                 }
                 highScore = (int)avatar.Meters;
@@ -510,6 +510,6 @@ public class GameLogic : MonoBehaviour {
     }
 
     private void OnMusicIntroStop() {
-        SoundManager.PlayMusic(42);
+        SoundManager.PlayMusic((int)SndIdInGame.MUS_METAL);
     }
 }

@@ -243,7 +243,7 @@ public class NewspaperManager : MonoBehaviour {
 	/// </summary>
 	void FixedUpdate () {
 		if(firstUpdate) {
-			SoundManager.PlayMusic(0);
+			SoundManager.PlayMusic((int)SndIdGameOver.MUS_GAMEOVER);
 			firstUpdate = false;
 			switch (CurrentAvatar) {
 			case "Fred" :
