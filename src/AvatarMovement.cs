@@ -1002,10 +1002,10 @@ public class AvatarMovement : MonoBehaviour
             // leaves the state as it is but is still dispatched.
             switch (letter)
             {
-                case "F": lettersCollected |= (1 << 0); break;
-                case "R": lettersCollected |= (1 << 1); break;
-                case "E": lettersCollected |= (1 << 2); break;
-                case "D": lettersCollected |= (1 << 3); break;
+                case "F": lettersCollected |= ItemManager.LetterF; break;
+                case "R": lettersCollected |= ItemManager.LetterR; break;
+                case "E": lettersCollected |= ItemManager.LetterE; break;
+                case "D": lettersCollected |= ItemManager.LetterD; break;
             }
             #endregion
 
@@ -1016,7 +1016,7 @@ public class AvatarMovement : MonoBehaviour
 
             // All four bits give 15. Head energy is then restored to 100 and the letters start
             // over.
-            if (lettersCollected == 1 + 2 + 4 + 8)
+            if (lettersCollected == (ItemManager.LetterF | ItemManager.LetterR | ItemManager.LetterE | ItemManager.LetterD))
             {
                 head.Energy = 100;
                 lettersCollected = 0;
