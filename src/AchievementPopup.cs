@@ -96,16 +96,15 @@ public class AchievementPopup : MonoBehaviour
 
 	private void SetKoreanText(string name)
 	{
-		GUI3DObject[] koreanTexts = KoreanTexts;
-		foreach (GUI3DObject gUI3DObject in koreanTexts)
+		foreach (GUI3DObject koreanText in KoreanTexts)
 		{
-			if (gUI3DObject.name.ToLower() == name.ToLower())
+			if (koreanText.name.ToLower() == name.ToLower())
 			{
-				gUI3DObject.renderer.enabled = true;
+				koreanText.renderer.enabled = true;
 			}
 			else
 			{
-				gUI3DObject.renderer.enabled = false;
+				koreanText.renderer.enabled = false;
 			}
 		}
 	}
