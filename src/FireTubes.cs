@@ -43,8 +43,8 @@ public class FireTubes : MonoBehaviour {
          // twice.
          int current = Mathf.FloorToInt(2f * levelFactory.CurrentLevel / maxLevel + 1f);
          for (int i = 0; i < current; i++) {
-            int selcetedIndex = RandomTable.Range(0, selector.Count); ;
-            GameObject obj = selector[selcetedIndex];
+            int selectedIndex = RandomTable.Range(0, selector.Count);
+            GameObject obj = selector[selectedIndex];
             selector.Remove(obj);
             ParticleEmitter[] emitters = obj.GetComponentsInChildren<ParticleEmitter>();
             foreach (ParticleEmitter pe in emitters) {

@@ -47,7 +47,7 @@ public class MeshMerger : MonoBehaviour
 		Matrix4x4[] bindPoses = new Matrix4x4[meshFilters.Length];
 		BoneWeight[] boneWeights = new BoneWeight[verticesCount];
 		int[] indices = new int[triangleIndicesCount];
-		Vector2[] uvs = new Vector2[uvCount];;
+		Vector2[] uvs = new Vector2[uvCount];
 		
 		// fill arrays
 		int vIndex = 0;
