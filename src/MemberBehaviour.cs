@@ -135,7 +135,7 @@ public class MemberBehaviour : MonoBehaviour
 		replayManager = FindObjectOfType(typeof(ReplayManager)) as ReplayManager;// get the replay manager
 		
 		// Every body part reseeds the time on Awake, so the last part to wake wins.
-		InitTime.SetTime((float)DateTime.Now.Millisecond / 1000f);// init time
+		InitTime.SetTime(DateTime.Now.Millisecond / 1000f);// init time
 		
         Renderer[] renderers = GetComponentsInChildren<Renderer>();// get all renderers (a body part may have eye geometry)
 		if (renderers != null && renderers.Length > 0)// if there are renderer ...
@@ -260,7 +260,7 @@ public class MemberBehaviour : MonoBehaviour
 		
 		// Energy per gore texture step, read before GoreTextures is replaced only if LoadTextures
 		// ran first, which Awake guarantees by calling it at the top.
-		goreTextureEnergyFactor = this.Energy / (float)this.GoreTextures.Length;// store that magic value ;)
+		goreTextureEnergyFactor = this.Energy / this.GoreTextures.Length;// store that magic value ;)
 		
 		if (memberRenderer == null) // if there is no renderer attached ...
         {
@@ -778,7 +778,7 @@ public class MemberBehaviour : MonoBehaviour
 	{
 		// Maps lost energy to a texture index: with 4 textures, Energy 60 gives floor(0.4 * 4) = 1
 		// and Energy 0 gives 4, clamped to the last texture, 3.
-		int newIdx = Mathf.FloorToInt((1.0f - Energy / 100f) * (float)GoreTextures.Length);// magic stuff
+		int newIdx = Mathf.FloorToInt((1.0f - Energy / 100f) * GoreTextures.Length);// magic stuff
 		newIdx = Mathf.Min(newIdx, GoreTextures.Length - 1);
 		CurrentGoreTexture = newIdx;// update the gore texture index
 	}

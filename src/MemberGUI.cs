@@ -32,7 +32,7 @@ public class MemberGUI : MonoBehaviour
 		lastIdx = 0;
 		showTexA = true;
 		// maxIdx is still 0 here, so this division gives infinity; ranges is not read below.
-		ranges = 100f / (float)maxIdx;
+		ranges = 100f / maxIdx;
 		material = renderer.material;
 		
 		if (Avatar != null) 
@@ -97,7 +97,7 @@ public class MemberGUI : MonoBehaviour
 			{
 				// Same mapping as the head gore textures, clamped so zero energy shows the last
 				// frame.
-				int newIdx = Mathf.FloorToInt((1.0f - Member.Energy / 100f) * (float)Avatar.TexturesA.Length);
+				int newIdx = Mathf.FloorToInt((1.0f - Member.Energy / 100f) * Avatar.TexturesA.Length);
 				newIdx = Mathf.Min(newIdx, maxIdx - 1);
 				
 				// Frame wait scales with falling speed: faster falls swap faces more often; zero

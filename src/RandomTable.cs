@@ -10,7 +10,7 @@ public class RandomTable : MonoBehaviour {
 
   void Awake() {
    // Seeds InitTime from the current millisecond, giving a value in 0 to 0.999.
-   InitTime.SetTime((float)System.DateTime.Now.Millisecond / 1000.0f);
+   InitTime.SetTime(System.DateTime.Now.Millisecond / 1000.0f);
    count = RandomCount;
    Seed = UnityEngine.Random.seed;
    id = 0;
