@@ -11,7 +11,7 @@ public class AvatarFalling : MonoBehaviour {
 	public float Speed = 150f;
 	public float Distance = 50f;
 	
-	private Vector3 speed = Vector3.zero;
+	private Vector3 offset = Vector3.zero;
 	private float angle;
 	private Vector3 position;
 	private float time;
@@ -42,9 +42,9 @@ public class AvatarFalling : MonoBehaviour {
 		if(angle > 360) {
 			angle = 0;
 		}
-		speed.x = Distance * Mathf.Cos(angle * Mathf.Deg2Rad);
-		speed.y = Distance * Mathf.Sin(angle * Mathf.Deg2Rad);
-		transform.localPosition = position + speed;
+		offset.x = Distance * Mathf.Cos(angle * Mathf.Deg2Rad);
+		offset.y = Distance * Mathf.Sin(angle * Mathf.Deg2Rad);
+		transform.localPosition = position + offset;
 		
 	}
 }

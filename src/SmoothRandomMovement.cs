@@ -5,7 +5,7 @@ public class SmoothRandomMovement : MonoBehaviour {
 	public float Speed = 1f;
 	public float Distance = 1f;
 	
-	private Vector3 speed = Vector3.zero;
+	private Vector3 offset = Vector3.zero;
 	private float angle;
 	
 	private Vector3 position;
@@ -19,9 +19,9 @@ public class SmoothRandomMovement : MonoBehaviour {
 		if(angle > 360f)
 			angle = 0f;
 		
-		speed.x = Distance * Mathf.Cos(angle*Mathf.Deg2Rad);
-		speed.y = Distance * Mathf.Sin(angle*Mathf.Deg2Rad);
+		offset.x = Distance * Mathf.Cos(angle*Mathf.Deg2Rad);
+		offset.y = Distance * Mathf.Sin(angle*Mathf.Deg2Rad);
 		
-		transform.position = position + speed;
+		transform.position = position + offset;
 	}
 }

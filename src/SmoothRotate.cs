@@ -5,7 +5,7 @@ public class SmoothRotate : MonoBehaviour {
 	public float Speed = 1f;
 	public float Ammount = 1f;
 	
-	private Vector3 speed = Vector3.zero;
+	private Vector3 axis = Vector3.zero;
 	private float angle;
 	
 	private Quaternion rotation;
@@ -19,9 +19,9 @@ public class SmoothRotate : MonoBehaviour {
 		if(angle > 360f)
 			angle = 0f;
 		
-		speed.x = Mathf.Cos(angle*Mathf.Deg2Rad);
-		speed.y = Mathf.Sin(angle*Mathf.Deg2Rad);
+		axis.x = Mathf.Cos(angle*Mathf.Deg2Rad);
+		axis.y = Mathf.Sin(angle*Mathf.Deg2Rad);
 		
-		transform.localRotation = rotation * Quaternion.AngleAxis(Ammount, speed);
+		transform.localRotation = rotation * Quaternion.AngleAxis(Ammount, axis);
 	}
 }
