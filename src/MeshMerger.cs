@@ -90,12 +90,12 @@ public class MeshMerger : MonoBehaviour
 			bIndex ++;
 	
 			// deactivate old rendered mesh
-			MeshRenderer skinnedMeshRenderer = mesh.gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
+			MeshRenderer meshRenderer = mesh.gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
 			// Only the renderer is turned off. The objects stay because their transforms drive the
 			// bones.
-			if(skinnedMeshRenderer)
+			if(meshRenderer)
 			{
-				skinnedMeshRenderer.enabled = false;
+				meshRenderer.enabled = false;
 			}
 		}
 		
