@@ -14,7 +14,7 @@ public class GlobalParameters : MonoBehaviour
     private void Start()
     {
         instance = this;
-        UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+        DontDestroyOnLoad(gameObject);
     }
 
     public static GlobalParameters Instance
@@ -24,7 +24,7 @@ public class GlobalParameters : MonoBehaviour
             if (instance == null)
             {
                 // The scene's object may not have run Start yet.
-                instance = UnityEngine.Object.FindObjectOfType(typeof(GlobalParameters)) as GlobalParameters;
+                instance = FindObjectOfType(typeof(GlobalParameters)) as GlobalParameters;
             }
             if (instance == null)
             {
