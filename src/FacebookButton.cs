@@ -22,7 +22,6 @@ public class FacebookButton : GUI3DButton {
    private bool showLoginWindow = false;
    private bool msgWindow = false;
    private bool ready = false;
-   private static SolnoLioSocial.SocialNetworkingEventHandler p;
    private SolnoLioSocial.SocialNetworkingEventHandler onDialogCompleted, onDialogDidntComplete;
    private SolnoLioSocial.SocialNetworkingErrorEventHandler onLoginFailed, onPostFailed, onDialogFailed;
 

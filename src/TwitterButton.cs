@@ -41,8 +41,6 @@ public class TwitterButton : GUI3DButton
 	
 	private string desc = string.Empty;
 	
-	private static Dictionary<string,int> ah;
-	
 	private SolnoLioSocial.SocialNetworkingEventHandler onLogin, onPost;
 	private SolnoLioSocial.SocialNetworkingErrorEventHandler onLoginFailed, onPostFailed;
 	
