@@ -33,16 +33,16 @@ public class LoadSlotButton : GUI3DButton {
 		// Assumes objects named AreYouSurePanel and ReplayLoaderGUI exist; RemoveReplayText is
 		// optional.
 		GameObject obj = GameObject.Find("AreYouSurePanel");
-		AreYouSurePanel = obj.GetComponent<GUI3DPanel>() as GUI3DPanel;
+		AreYouSurePanel = obj.GetComponent<GUI3DPanel>();
 		obj = GameObject.Find("RemoveReplayText");
 		if (obj != null) {
-			RemoveReplayText = obj.GetComponent<GUI3DText>() as GUI3DText;
+			RemoveReplayText = obj.GetComponent<GUI3DText>();
 			// Stores the base prompt length, so later edits can rebuild the prompt without
 			// repeating the slot number.
 			textLength = RemoveReplayText.Text.Length;
 		}
 		obj = GameObject.Find("ReplayLoaderGUI");
-		ReplayLoaderGUI = obj.GetComponent<GUI3DManager>() as GUI3DManager;
+		ReplayLoaderGUI = obj.GetComponent<GUI3DManager>();
 		
 		filename = "slot" + SlotId + ".replay";
 		screenshotFile = "slot" + SlotId.ToString() + ".png";
