@@ -474,8 +474,7 @@ public class ReplayManager : MonoBehaviour
 			levelFactory.Meters = (int)data.meters;
 			avatarMovement.Meters = data.meters;
 			
-			int currentIterator = data.currentBlocksIterator;
-			levelFactory.CreateInPlace (data.currentBlocks, data.currentBlockAngleId, currentIterator);
+			levelFactory.CreateInPlace (data.currentBlocks, data.currentBlockAngleId, data.currentBlocksIterator);
 			
 			
 			read = startRead;
@@ -997,8 +996,7 @@ public class ReplayManager : MonoBehaviour
 			replayData = new ReplayData[MaxIterations];
 
 		while(reader.BaseStream.Position < reader.BaseStream.Length) {
-			ReplayData data;
-			data = new ReplayData();
+			ReplayData data = new ReplayData();
 			data.gameObjectsData = new ReplayGameObjectsData[gameObjects.Count];
 			data.membersData = new ReplayMembersData[memberBehaviours.Count];
 			data.currentBlocks = new int[levelFactory.VisibleBlocksCount];

@@ -156,8 +156,7 @@ public class TwitterButton : GUI3DButton
 		
 		// Get random message
 		int rand = UnityEngine.Random.Range(0,GlobalParameters.Instance.SocialNetworkMessages.Length);
-		string message = GlobalParameters.Instance.SocialNetworkMessages[rand];
-		msg = message;
+		msg = GlobalParameters.Instance.SocialNetworkMessages[rand];
 	}
 	
 	/**
