@@ -570,7 +570,7 @@ public class ReplayManager : MonoBehaviour
 
 		Debug.Log ("Seed: " + RandomTable.Seed);
 
-		int i2 = 0;
+		int frame = 0;
 		while (!IsEmpty()) {
 			ReplayData data = Read ();
 
@@ -579,7 +579,7 @@ public class ReplayManager : MonoBehaviour
 			// Level state is written only for the first frame. Level, gap counts and block
 			// iterator are stored as bytes, which limits them to 0..255, and block ids are stored
 			// as shorts.
-			if(i2 == 0) {
+			if(frame == 0) {
 				bw.Write ((byte)data.currentLevel);
 				bw.Write (data.emptyBlocksCount);
 				bw.Write (data.endGame);
@@ -612,7 +612,7 @@ public class ReplayManager : MonoBehaviour
 				// Positions, rotations and bleeding are written only every RecordPosInterval
 				// frames, counted from the first saved frame. The reader must use the same
 				// interval.
-				if(i2 == 0 || i2 % RecordPosInterval == 0) {
+				if(frame == 0 || frame % RecordPosInterval == 0) {
 					bw.Write (data.gameObjectsData [i].localPosition.x);
 					bw.Write (data.gameObjectsData [i].localPosition.y);
 					bw.Write (data.gameObjectsData [i].localPosition.z);
@@ -638,7 +638,7 @@ public class ReplayManager : MonoBehaviour
 					bw.Write ((byte)data.membersData [i].CurrentTexture);
 				}
 			}
-			i2++; 
+			frame++; 
 		}
 				
 		bw.Close ();
@@ -647,7 +647,7 @@ public class ReplayManager : MonoBehaviour
 		// read is rewound so that a later Play starts from the oldest frame again.
 		read = startRead;
 
-		Debug.Log ("Save: " + i2 + " iterations.");
+		Debug.Log ("Save: " + frame + " iterations.");
 
 		return true;
 	}
@@ -864,9 +864,9 @@ public class ReplayManager : MonoBehaviour
 	{
 		byte[] buffer = System.Convert.FromBase64String(replay);
 		MemoryStream memoryStream = new MemoryStream(buffer);
-		bool iRet = Load (memoryStream); 
+		bool loaded = Load (memoryStream); 
 		memoryStream.Close(); 
-		return iRet; 
+		return loaded; 
 	}
 
 	public string GetAvatarFromString (string replay)
@@ -948,10 +948,10 @@ public class ReplayManager : MonoBehaviour
 		Debug.Log ("Load: " + filename);
 
 		FileStream fileStream = File.OpenRead (filename);
-		bool iRet = Load (fileStream); 
+		bool loaded = Load (fileStream); 
 		fileStream.Close ();
 
-		return iRet;
+		return loaded;
 	}
 
 	protected bool Load (Stream stream)
