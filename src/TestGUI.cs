@@ -13,10 +13,6 @@ public class TestGUI : UnityEngine.MonoBehaviour
 
 	private string desc = string.Empty;
 
-	public TestGUI() : base()
-	{
-	}
-	
 	private void Start()
 	{
 	}
