@@ -5,22 +5,22 @@ using UnityEngine;
 /// </summary>
 public struct JointInfo
 {
-	public UnityEngine.Rigidbody ConnectedBody;
+	public Rigidbody ConnectedBody;
 
-	public UnityEngine.Vector3 Axis;
+	public Vector3 Axis;
 
-	public UnityEngine.Vector3 SwingAxis;
+	public Vector3 SwingAxis;
 
 	/// <summary>
 	/// These are the twist and swing limits used by a character-style joint.
 	/// </summary>
-	public UnityEngine.SoftJointLimit LowTwistLimit;
+	public SoftJointLimit LowTwistLimit;
 
-	public UnityEngine.SoftJointLimit HighTwistLimit;
+	public SoftJointLimit HighTwistLimit;
 
-	public UnityEngine.SoftJointLimit Swing1Limit;
+	public SoftJointLimit Swing1Limit;
 
-	public UnityEngine.SoftJointLimit Swing2Limit;
+	public SoftJointLimit Swing2Limit;
 
 	public float BreakForce;
 

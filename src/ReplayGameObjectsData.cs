@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public struct ReplayGameObjectsData
 {
-	public UnityEngine.Vector3 position;
+	public Vector3 position;
 	
-	public UnityEngine.Vector3 localPosition;
+	public Vector3 localPosition;
 	
-	public UnityEngine.Quaternion rotation;
+	public Quaternion rotation;
 	
-	public UnityEngine.Vector3 angularVelocity;
+	public Vector3 angularVelocity;
 	
-	public UnityEngine.Vector3 velocity;
+	public Vector3 velocity;
 }
