@@ -831,7 +831,7 @@ public class ReplayManager : MonoBehaviour
 					bw.Write (data.membersData [i].Energy);
 					data.membersData [i].Dismantle = replayReader.ReadBoolean();
 					bw.Write (data.membersData [i].Dismantle);
-					data.membersData [i].IsJointBroke = replayReader.ReadBoolean();;
+					data.membersData [i].IsJointBroke = replayReader.ReadBoolean();
 					bw.Write (data.membersData [i].IsJointBroke);
 					byte current = replayReader.ReadByte();
 					data.membersData [i].CurrentTexture = current;
@@ -1064,7 +1064,7 @@ public class ReplayManager : MonoBehaviour
 				if(i < data.membersData.Length) {
 					data.membersData[i].Energy = reader.ReadSingle();
 					data.membersData[i].Dismantle = reader.ReadBoolean();
-					data.membersData[i].IsJointBroke = reader.ReadBoolean();;
+					data.membersData[i].IsJointBroke = reader.ReadBoolean();
 					data.membersData[i].CurrentTexture = reader.ReadByte();
 				}
 			}
