@@ -21,7 +21,7 @@ public class FxVolumeSlider : GUI3DSlider
 		if ((this.Progress != this.lastProgress) && ((Time.time - this.lastTime) >= 0.1f))
 		{
 			this.lastTime = Time.time;
-			this.channel = SoundManager.PlaySound(1);
+			this.channel = SoundManager.PlaySound((int) SndIdSettings.SND_CLICK);
 			this.lastProgress = this.Progress;
 		}
 	}

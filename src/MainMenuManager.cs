@@ -21,7 +21,7 @@ public class MainMenuManager : MonoBehaviour {
 			SoundManager.FxVolume = SoundConfig.fxVolume;
 			SoundManager.MusicVolume = SoundConfig.musicVolume;
 			
-			SoundManager.PlayMusic(0);
+			SoundManager.PlayMusic((int) SndIdMainMenu.MUS_INTRO);
 			firstUpdate = false;
 		}
 	}

@@ -8,7 +8,7 @@ public class SelectLevelMusic : MonoBehaviour
     {
         if (this.firstUpdate)
         {
-            SoundManager.PlayMusic(0);
+            SoundManager.PlayMusic((int) SndIdSelectLevel.MUS_SELECTLEVEL);
             this.firstUpdate = false;
         }
     }

@@ -8,7 +8,7 @@ public class SettingsManager : MonoBehaviour
     {
         if (this.firstUpdate)
         {
-            SoundManager.PlayMusic(0);
+            SoundManager.PlayMusic((int) SndIdSettings.MUS_SETTINGS);
             this.firstUpdate = false;
         }
     }
