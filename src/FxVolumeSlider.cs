@@ -9,15 +9,15 @@ public class FxVolumeSlider : GUI3DSlider
 
     private void Start()
 	{
-        this.Progress = (int) Mathf.RoundToInt((float) (SoundConfig.fxVolume * 100f));
+        this.Progress = Mathf.RoundToInt(SoundConfig.fxVolume * 100f);
 		this.lastProgress = this.Progress;
 	}
 
     public override void OnPress(Vector3 position)
 	{
 		base.OnPress(position);
-        SoundConfig.fxVolume = ((float) this.Progress) / 100f;
-        SoundManager.FxVolume = ((float) this.Progress) / 100f;
+        SoundConfig.fxVolume = this.Progress / 100f;
+        SoundManager.FxVolume = this.Progress / 100f;
 		if ((this.Progress != this.lastProgress) && ((Time.time - this.lastTime) >= 0.1f))
 		{
 			this.lastTime = Time.time;
