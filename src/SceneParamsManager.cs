@@ -6,13 +6,13 @@ public class SceneParamsManager : MonoBehaviour
 	/// <summary>
 	/// Pop takes the last pushed item, so this works as a stack.
 	/// </summary>
-	private List<object> queue;
+	private List<object> stack;
 
 	private bool locked = false;
 
 	void Awake()
 	{
-		queue = new List<object>();
+		stack = new List<object>();
 		DontDestroyOnLoad(this.gameObject);
 	}
 
@@ -21,7 +21,7 @@ public class SceneParamsManager : MonoBehaviour
 		// While locked, pushes are dropped and only logged.
 		if (!locked)
 		{
-			queue.Add(param);
+			stack.Add(param);
 		}
 		else
 		{
@@ -32,20 +32,20 @@ public class SceneParamsManager : MonoBehaviour
 	public object Pop()
 	{
 		// Throws on an empty list, so check IsEmpty first.
-		object obj = queue[queue.Count - 1];
-		queue.RemoveAt(queue.Count - 1);
+		object obj = stack[stack.Count - 1];
+		stack.RemoveAt(stack.Count - 1);
 		return obj;
 	}
 
 	public void Purge()
 	{
-		queue.Clear();
+		stack.Clear();
 	}
 
 	public bool IsEmpty 
 	{
 		get {
-			return queue.Count == 0;
+			return stack.Count == 0;
 		}
 	}
 
