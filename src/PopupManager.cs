@@ -60,8 +60,8 @@ public class PopupManager : MonoBehaviour {
 				PopupPanel.CheckEvents = true;
 			}
 			if((sessions<SessionsUntilDontShowAgain || ForceFirstTime) && DontShowAgain != null) {
-				Renderer[] rendererz = DontShowAgain.GetComponentsInChildren<Renderer>();
-				foreach(Renderer r in rendererz) r.enabled = false;
+				Renderer[] renderers = DontShowAgain.GetComponentsInChildren<Renderer>();
+				foreach(Renderer r in renderers) r.enabled = false;
 				DontShowAgain.CheckEvents = false;
 			}
 			this.enabled = false;
