@@ -117,14 +117,14 @@ public class RateUs : MonoBehaviour
 
             // Buttons start 145 px below the backdrop top, are 54 px tall and sit 60 px apart.
             // Labels are 15 px lower, so the third button starts at 145 + 120 = 265.
-            int height = 145;
-            int step0 = 15;
+            int buttonsTop = 145;
+            int labelOffset = 15;
             int step = 60;
             int h = 54;
 
             // Yes, take me to App Store!
             if (GUI.Button(new Rect((Screen.width >> 1) - (backdrop.width >> 1) + 13,
-                                    (Screen.height >> 1) - (backdrop.height >> 1) + height,
+                                    (Screen.height >> 1) - (backdrop.height >> 1) + buttonsTop,
                                     backdrop.width - 26, h),
                             string.Empty))
             {
@@ -139,12 +139,12 @@ public class RateUs : MonoBehaviour
                 enabled = false;
             }
             GUI.Label(new Rect((Screen.width >> 1) - (backdrop.width >> 1) + 10,
-                               (Screen.height >> 1) - (backdrop.height >> 1) + height + step0,
+                               (Screen.height >> 1) - (backdrop.height >> 1) + buttonsTop + labelOffset,
                                backdrop.width - 20, h), "Yes, sure!", fontTitle);
 
             // No, thanks!
             if (GUI.Button(new Rect((Screen.width >> 1) - (backdrop.width >> 1) + 13,
-                                    (Screen.height >> 1) - (backdrop.height >> 1) + height + step,
+                                    (Screen.height >> 1) - (backdrop.height >> 1) + buttonsTop + step,
                                     backdrop.width - 26,
                                     h),
                             string.Empty))
@@ -158,12 +158,12 @@ public class RateUs : MonoBehaviour
                 enabled = false;
             }
             GUI.Label(new Rect((Screen.width >> 1) - (backdrop.width >> 1) + 10,
-                               (Screen.height >> 1) - (backdrop.height >> 1) + height + step + step0,
+                               (Screen.height >> 1) - (backdrop.height >> 1) + buttonsTop + step + labelOffset,
                                backdrop.width - 20, h), "No, thanks.", fontTitle);
 
             // Maybe later...
             if (GUI.Button(new Rect((Screen.width >> 1) - (backdrop.width >> 1) + 13,
-                                    (Screen.height >> 1) - (backdrop.height >> 1) + height + step * 2,
+                                    (Screen.height >> 1) - (backdrop.height >> 1) + buttonsTop + step * 2,
                                     backdrop.width - 26,
                                     h),
                             string.Empty))
@@ -177,7 +177,7 @@ public class RateUs : MonoBehaviour
                 enabled = false;
             }
             GUI.Label(new Rect((Screen.width >> 1) - (backdrop.width >> 1) + 10,
-                               (Screen.height >> 1) - (backdrop.height >> 1) + height + step * 2 + step0,
+                               (Screen.height >> 1) - (backdrop.height >> 1) + buttonsTop + step * 2 + labelOffset,
                                backdrop.width - 20, h), "Probably later!", fontTitle);
         }
     }
