@@ -35,14 +35,13 @@ public class XMLParser : MonoBehaviour
 		{
 			return;
 		}
-		GUI3DText[] array = texts;
-		foreach (GUI3DText gUI3DText in array)
+		foreach (GUI3DText label in texts)
 		{
 			// Texts that use custom XML, have no id, or whose id is missing from the file keep
 			// their current text.
-			if (!gUI3DText.UseCustomXML && gUI3DText.TextId != string.Empty && Strings.ContainsId(gUI3DText.TextId))
+			if (!label.UseCustomXML && label.TextId != string.Empty && Strings.ContainsId(label.TextId))
 			{
-				gUI3DText.Text = Strings.GetFromDictionary(gUI3DText.TextId);
+				label.Text = Strings.GetFromDictionary(label.TextId);
 			}
 		}
 	}
@@ -56,56 +55,55 @@ public class XMLParser : MonoBehaviour
 	{
 		texts = Object.FindObjectsOfType(typeof(GUI3DText)) as GUI3DText[];
 		// The resource is named scene-language, e.g. "Level1" with "en" gives "Level1-en".
-		string text = currentScene + "-" + CurrentLanguage;
+		string resourceName = currentScene + "-" + CurrentLanguage;
 		// With force, the table starts empty and every text gets a new id. Without it, the
 		// existing file is extended.
 		if (!force)
 		{
-			Strings.LoadFromResources(text);
+			Strings.LoadFromResources(resourceName);
 		}
 		else
 		{
 			Strings.Clear();
 		}
-		GUI3DText[] array = texts;
-		foreach (GUI3DText gUI3DText in array)
+		foreach (GUI3DText label in texts)
 		{
-			string text2 = gUI3DText.name;
-			if (gUI3DText.TextId != string.Empty)
+			string textId = label.name;
+			if (label.TextId != string.Empty)
 			{
-				text2 = gUI3DText.TextId;
+				textId = label.TextId;
 			}
-			if (!gUI3DText.UseCustomXML)
+			if (!label.UseCustomXML)
 			{
-				if (gUI3DText.TextId == string.Empty || force)
+				if (label.TextId == string.Empty || force)
 				{
 					// Clashing ids get a counter suffix: if "Title" is taken, try "Title1", then
 					// "Title2".
-					if (Strings.ContainsId(text2))
+					if (Strings.ContainsId(textId))
 					{
-						int num = 1;
-						string id = text2 + num;
+						int suffix = 1;
+						string id = textId + suffix;
 						while (Strings.ContainsId(id))
 						{
-							num++;
-							id = text2 + num;
+							suffix++;
+							id = textId + suffix;
 						}
-						text2 = id;
+						textId = id;
 					}
-					Strings.AddNewValue(text2, gUI3DText.Text);
-					gUI3DText.TextId = text2;
+					Strings.AddNewValue(textId, label.Text);
+					label.TextId = textId;
 				}
-				else if (!Strings.ContainsId(text2))
+				else if (!Strings.ContainsId(textId))
 				{
-					Strings.AddNewValue(text2, gUI3DText.Text);
-					gUI3DText.TextId = text2;
+					Strings.AddNewValue(textId, label.Text);
+					label.TextId = textId;
 				}
 			}
-			else if (Strings.ContainsId(text2))
+			else if (Strings.ContainsId(textId))
 			{
-				Strings.RemoveValue(text2);
+				Strings.RemoveValue(textId);
 			}
 		}
-		Strings.SaveToResources(text + ".txt");
+		Strings.SaveToResources(resourceName + ".txt");
 	}
 }
