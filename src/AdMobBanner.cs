@@ -31,7 +31,7 @@ public class AdMobBanner : MonoBehaviour
     {
         if ((this.lastScene != Application.loadedLevelName) && (iPhoneSettings.internetReachability != iPhoneNetworkReachability.NotReachable))
         {
-            float num;
+            float density;
             GameLogic logic;
             if (Application.loadedLevelName == "InGame")
             {
@@ -39,14 +39,14 @@ public class AdMobBanner : MonoBehaviour
                 if ((logic != null) && logic.playingReplay)
                 {
                     UnityEngine.Debug.Log("Show banners on top");
-                    num = AdMobAndroid.getScreenDensity();
-                    AdMobAndroid.createBanner(AdMobAndroidAd.phone_320x50, (Screen.width / 2) - (160f * num), 0f);
+                    density = AdMobAndroid.getScreenDensity();
+                    AdMobAndroid.createBanner(AdMobAndroidAd.phone_320x50, (Screen.width / 2) - (160f * density), 0f);
                 }
                 else
                 {
                     UnityEngine.Debug.Log("Show banners on bottom");
-                    num = AdMobAndroid.getScreenDensity();
-                    AdMobAndroid.createBanner(AdMobAndroidAd.phone_320x50, (Screen.width / 2) - (160f * num), ((float)Screen.height) - (50f * num));
+                    density = AdMobAndroid.getScreenDensity();
+                    AdMobAndroid.createBanner(AdMobAndroidAd.phone_320x50, (Screen.width / 2) - (160f * density), Screen.height - (50f * density));
                 }
             }
             else
@@ -60,7 +60,7 @@ public class AdMobBanner : MonoBehaviour
 
     private bool isTablet()
     {
-        if ((Screen.width >= 0x3e8) || (Screen.height >= 0x3e8))
+        if ((Screen.width >= 1000) || (Screen.height >= 1000))
         {
             return true;
         }
