@@ -14,4 +14,4 @@ public enum GameCenterLeaderboardTimeScope
 /// <summary>
 /// Delivers the leaderboard items along with a success flag and an error text.
 /// </summary>
-public delegate void dlgGetScoreResult(List<SolnoLioLeaderboardItem> date, bool finishOk, string err);
+public delegate void dlgGetScoreResult(List<SolnoLioLeaderboardItem> data, bool finishOk, string err);
