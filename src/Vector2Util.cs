@@ -4,8 +4,8 @@ public class Vector2Util
 {
 	public static Vector2 Normalize(Vector2 v)
 	{
-		float num = Mathf.Sqrt(v.x * v.x + v.y * v.y);
-		return new Vector2(v.x / num, v.y / num);
+		float length = Mathf.Sqrt(v.x * v.x + v.y * v.y);
+		return new Vector2(v.x / length, v.y / length);
 	}
 
 	public static float GetAngleBetweenVectors(Vector2 v1, Vector2 v2)
